@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CashShopTabContents : SoloTabContents
+{
+	void OnEnable()
+	{
+		base.OnEnable() ;
+
+		SYVIRIO.Singleton<GameMgr>.Instance.GameMenuType = GameMgr.MenuType.CashShop ;
+	}
+}
