@@ -78,13 +78,13 @@ public class EggFishItemBox : ItemBox
             switch (Random.Range(0, 3))
             {
                 case 0:
-                    itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateGoldItemBox(transform.localPosition, Random.Range(RefFishSpawner.baseScore * RefFishSpawner.baseScore * 5, RefFishSpawner.baseScore * RefFishSpawner.baseScore * 50));
+                    itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateGoldItemBox(transform.localPosition, Random.Range(RefFishSpawner.baseScore * RefFishSpawner.baseScore * 5, RefFishSpawner.baseScore * RefFishSpawner.baseScore * 50), false);
                     break;
                 case 1:
-                    itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateBreederFameItemBox(transform.localPosition, Random.Range(RefFishSpawner.baseScore * 5, RefFishSpawner.baseScore * 50));
+                    itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateBreederFameItemBox(transform.localPosition, Random.Range(RefFishSpawner.baseScore * 5, RefFishSpawner.baseScore * 50), false);
                     break;
                 case 2:
-                    itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateHeartItemBox(transform.localPosition, Random.Range((int)(RefFishSpawner.baseScore * RefFishSpawner.baseScore * 10), (int)(RefFishSpawner.baseScore * RefFishSpawner.baseScore * 50)));
+                    itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateHeartItemBox(transform.localPosition, Random.Range((int)(RefFishSpawner.baseScore * RefFishSpawner.baseScore * 10), (int)(RefFishSpawner.baseScore * RefFishSpawner.baseScore * 50)), false);
                     break;
             }
             itemBox.CanRandomPos = true;

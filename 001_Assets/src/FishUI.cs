@@ -174,7 +174,7 @@ public class FishUI : MonoBehaviour
         while (true)
         {
             m_eggButton.gameObject.SetActive(Fish.m_gender == GameMgr.Gender.Female && Fish.m_eggDay == RefFishSpawner.eggCycleDay);
-            if (Singleton<GameMgr>.Instance.GameMenuType == GameMgr.GameMenu.Tank)
+            if (Singleton<GameMgr>.Instance.GameMenuType == GameMgr.MenuType.Void)
             {
                 m_infoButton.gameObject.SetActive(true);
                 float scale = Mathf.Max(1, SpriteAnimator.transform.localScale.x / 30 * Age);

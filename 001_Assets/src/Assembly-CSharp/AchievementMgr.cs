@@ -23,7 +23,7 @@ public class AchievementMgr<T> where T : Achievement, new() {
 	}
 
 	/// 성취도 증가
-	public void IncSubjectXP(int refSpawnerId, int xp)
+	public void IncSubjectXP(int refSpawnerId, int xp = 1)
 	{
         T subject = GetSubject(refSpawnerId);
         if (subject == null)

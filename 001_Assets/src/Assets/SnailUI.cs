@@ -1,5 +1,4 @@
 using SYVIRIO;
-using JCsUtil;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

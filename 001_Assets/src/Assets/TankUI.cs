@@ -228,6 +228,8 @@ public class TankUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBe
             yield return yieldIns;
             // 어종 배상(Breder) 갱신 확인
             this.FoodLab.Check();
+            this.FishLab.Check();
+            this.PlantLab.Check();
             yield return yieldIns;
             // 어항물고기 업적 설정 확인
             bool achievementDone = this.FishBigSizeAchievementMgr.HasDone();

@@ -185,7 +185,7 @@ public class Boid
         float width = rectSize.x / -2f;
         float widthMax = rectSize.x / 2f;
         float height = rectSize.y / -2f;
-        float heightMax = GameMgr.Instance.TankUI.WaterTopPosition();
+        float heightMax = GameMgr.Instance.TankUI.WaterTopPosition(location.x);
         if (location.x < width) { velocity.x *= -1; location.x = width; }
         if (location.y < height) { velocity.y *= -1; location.y = height; }
         if (location.x > widthMax) { velocity.x *= -1; location.x = widthMax; }

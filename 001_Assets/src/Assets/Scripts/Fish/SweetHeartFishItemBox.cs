@@ -45,7 +45,7 @@ public class SweetHeartFishItemBox : ItemBox
 		SYVIRIO.Singleton<GameMgr>.Instance.TankUI.FishSweetHeartAchievementMgr.IncSubjectXP(RefFishSpawner.id, 1) ;
 
 
-		SYVIRIO.Singleton<GameMgr>.Instance.TankUI.IncHeartXP(RefFishSpawner.baseScore * RefFishSpawner.baseScore * 100 ) ;
+		SYVIRIO.Singleton<GameMgr>.Instance.TankUI.IncHeartXP(RefFishSpawner.baseScore * RefFishSpawner.baseScore * 100, false ) ;
 
 	}
 
