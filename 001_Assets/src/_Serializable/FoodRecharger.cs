@@ -84,5 +84,10 @@ public class FoodRecharger {
 	}
 
 	public void Update() {
+		m_elapsedTime += Time.deltaTime;
+		if (m_elapsedTime >= FoodGenTime) {
+			m_elapsedTime -= FoodGenTime;
+			Food += FoodGenCount;
+		}
 	}
 }
