@@ -13,6 +13,17 @@ namespace UnityEngine
 
 		public static Object Load(string path) { return Load<Object>(path); }
 
+		// 씬에 있는 그 타입의 컴포넌트 전부 (비활성 포함; host 가 쓴다)
+		public static Object[] FindObjectsOfTypeAll(Type type)
+		{
+			var found = new List<Object>();
+			foreach (GameObject go in GameObject.s_all)
+				foreach (Component c in go.m_components)
+					if (type.IsInstanceOfType(c))
+						found.Add(c);
+			return found.ToArray();
+		}
+
 		public static T Load<T>(string path) where T : Object
 		{
 			string full = Path.Combine(Root, path);
