@@ -66,11 +66,8 @@ namespace Example
 		#region finding components
 		static Type TypeOf(string name)
 		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-				foreach (Type t in a.GetTypes())
-					if (t.Name == name && typeof(Component).IsAssignableFrom(t))
-						return t;
-			throw new ArgumentException("no component type " + name);
+			return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name
+				&& (typeof(Component).IsAssignableFrom(t) || t == typeof(GameMgr))) ?? throw new ArgumentException("no component type " + name);
 		}
 
 		// the active one of that type, else any
@@ -150,7 +147,7 @@ namespace Example
 		public static string Show(string path)
 		{
 			string[] p = path.Split('.');
-			object o = Find(p[0], false);
+			object o = p[0] == "GameMgr" ? GameMgr.Instance : (object)Find(p[0], false);
 			if (p.Length == 1)
 				return JsonConvert.SerializeObject(o.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
 					.Where(x => x.GetIndexParameters().Length == 0).ToDictionary(x => x.Name, x => x.GetValue(o)), Settings);

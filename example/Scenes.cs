@@ -87,6 +87,29 @@ namespace Example
 				Set(descs.GetValue(i), "m_itemBoxPrefab", boxes[i].Value.Key);
 				Set(descs.GetValue(i), "m_ratio", boxes[i].Value.Value);
 			}
+			foreach (string root in new[] { "m_fishesRoot", "m_plantRoot", "m_snailsRoot", "m_crabsRoot" })
+				((GameObject)Get(tank, root)).SetActive(true);
+			Set(tank.FishBowl, "m_audioClips", Blanks<AudioClip>(2));
+			var gacha = Get(tank, "m_gachaMachineUI");
+			Set(gacha, "m_audioClips", Blanks<AudioClip>(2));
+			Array gachaDescs = Fill(gacha, "m_descs", 4);
+			var gachaTypes = new[] { GachaCapsule.Type.Food, GachaCapsule.Type.Gold, GachaCapsule.Type.Heart, GachaCapsule.Type.BreederFame };
+			for (int i = 0; i < gachaTypes.Length; i++)
+			{
+				Set(gachaDescs.GetValue(i), "type", gachaTypes[i]);
+				Set(gachaDescs.GetValue(i), "sprite", new Sprite());
+			}
+			var gift = Get(tank, "m_fishAdultGiftUI");
+			Set(gift, "m_audioClips", Blanks<AudioClip>(3));
+			Array giftDescs = Fill(gift, "m_descs", 3);
+			foreach (GameMgr.ItemBoxType type in new[] { GameMgr.ItemBoxType.Food, GameMgr.ItemBoxType.Gold, GameMgr.ItemBoxType.Heart })
+			{
+				Set(giftDescs.GetValue((int)type), "m_type", type);
+				Set(giftDescs.GetValue((int)type), "m_sprite", new Sprite());
+			}
+			var cards = (List<Card>)Get(Get(gift, "m_cardBoard"), "m_cards");
+			for (int i = 0; i < 3; i++)
+				cards.Add(Child(((Component)Get(gift, "m_cardBoard")).gameObject, "Card" + i).AddComponent<Card>());
 			Prefab<FishUI>(tank, "m_fishPrefab", 1);
 			Prefab<SnailUI>(tank, "m_snailPrefab", 1);
 			Prefab<CrabUI>(tank, "m_crabPrefab", 3);
