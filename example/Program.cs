@@ -14,6 +14,8 @@ namespace Example
 	{
 		public static void Main(string[] args)
 		{
+			if (args.Length > 1)	// the device's language, e.g. Korean
+				Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[1]);
 			Start(args.Length > 0 ? args[0] : null);
 			string line;
 			while (!Application.isQuitRequested && (line = Console.ReadLine()) != null)
@@ -82,13 +84,16 @@ namespace Example
 		#endregion
 
 		#region commands
-		// a button's OnClick: the public method of that name on the active component of that type
+		// a button's OnClick: the public method of that name on the active component of that type; the int goes as the
+		// parameter's type (0/1 for a toggle's bool); a component parameter gets the active one of its type (the object
+		// the scene's button passes, e.g. the plant tapped)
 		static void Click(string target, int? arg)
 		{
 			string[] p = target.Split('.');
 			Component c = Find(p[0]);
-			MethodInfo m = c.GetType().GetMethods().First(x => x.Name == p[1] && x.GetParameters().Length == (arg.HasValue ? 1 : 0));
-			m.Invoke(c, arg.HasValue ? new object[] { arg.Value } : null);
+			MethodInfo m = c.GetType().GetMethods().Where(x => x.Name == p[1]).OrderBy(x => x.GetParameters().Length != (arg.HasValue ? 1 : 0)).First();
+			ParameterInfo[] ps = m.GetParameters();
+			m.Invoke(c, ps.Length == 0 ? null : new[] { arg.HasValue ? Convert.ChangeType(arg.Value, ps[0].ParameterType) : Find(ps[0].ParameterType.Name) });
 		}
 
 		// a menu button: a tab's contents go through its TabManager, the rest are (de)activated

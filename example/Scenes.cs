@@ -61,7 +61,7 @@ namespace Example
 			{
 				themes[i] = Child(tankGo, "Thema" + i);
 				for (int level = 1; level <= 5; level++)
-					Child(themes[i], "Level" + level).AddComponent<Image>();
+					Child(themes[i], "Level" + level).AddComponent<Image>().sprite = new Sprite();
 			}
 			Child(tankGo, "BackgroundChanger").AddComponent<BackgroundChanger>();
 			var tank = tankGo.AddComponent<TankUI>();
@@ -101,6 +101,10 @@ namespace Example
 			}
 			var gift = Get(tank, "m_fishAdultGiftUI");
 			Set(gift, "m_audioClips", Blanks<AudioClip>(3));
+			foreach (object button in new[] { Get(gacha, "m_againButton"), Get(gift, "m_ad10Button") })
+				Child(((Component)button).gameObject, "Text").AddComponent<Text>();
+			// the ad reward panel stays up after the gift panel closes: a panel of the tank
+			((Component)Get(gift, "m_adRewardUI")).transform.SetParent(tankGo.transform, false);
 			Array giftDescs = Fill(gift, "m_descs", 3);
 			foreach (GameMgr.ItemBoxType type in new[] { GameMgr.ItemBoxType.Food, GameMgr.ItemBoxType.Gold, GameMgr.ItemBoxType.Heart })
 			{
@@ -111,8 +115,16 @@ namespace Example
 			for (int i = 0; i < 3; i++)
 				cards.Add(Child(((Component)Get(gift, "m_cardBoard")).gameObject, "Card" + i).AddComponent<Card>());
 			Prefab<FishUI>(tank, "m_fishPrefab", 1);
+			// the sick fish's scratch area over its sprite
+			((RectTransform)((Component)Get(((GameObject)Get(tank, "m_fishPrefab")).GetComponent<FishUI>(), "m_stateScratch")).transform).sizeDelta = new Vector2(50, 50);
+			// a plant is dragged where it stands
+			((RectTransform)((GameObject)Get(tank, "m_plantPrefab")).transform).sizeDelta = new Vector2(100, 100);
 			Prefab<SnailUI>(tank, "m_snailPrefab", 1);
+			// the snail crawls to an item box as fast as a fish swims to food
+			Set(((GameObject)Get(tank, "m_snailPrefab")).GetComponent<SnailUI>(), "m_foodFollowingSpeed", 2f);
 			Prefab<CrabUI>(tank, "m_crabPrefab", 3);
+			// the dirty tank's scratch layer covers the screen
+			((RectTransform)((Component)Get(Get(tank, "m_tankDirtyScratchUI"), "m_fx")).transform).sizeDelta = canvas.sizeDelta;
 
 			// the bottom menu and its tabs
 			GameObject menu = new GameObject("Menu");
@@ -136,9 +148,35 @@ namespace Example
 			Set(tabManager, "m_tabs", tabs.ToArray());
 			((RectTransform)tabs[2].Contents.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
 			var mall = Child(tabs[3].Contents, "InternetMallUI").AddComponent<InternetMallUI>();
-			Child(tabs[5].Contents, "LabUI").AddComponent<LabUI>();
-			Child(menu, "BreederInfoUI").AddComponent<BreederInfoUI>().gameObject.SetActive(false);
-			Child(menu, "TankInfoUI").AddComponent<TankInfoUI>().gameObject.SetActive(false);
+			// the fish selector's toggles call back as wired in the scene
+			var selector = (FishSelectorUI)Get(mall, "m_fishSelectorUI");
+			var profile = ((GameObject)Get(selector, "m_prefabFishProfileUI")).AddComponent<FishProfileUI>();
+			((Toggle)Get(profile, "m_toggle")).onValueChanged.AddPersistentListener(profile, "OnToggleValueChanged");
+			var checkAll = (Toggle)Get(selector, "m_allCheckToggle");
+			checkAll.onValueChanged.AddPersistentListener(selector, "OnCheckAllToggle");
+			Child(checkAll.gameObject, "Label").AddComponent<Text>();
+			Child(tabs[4].Contents, "CashShopUI").AddComponent<CashShopUI>();
+			var lab = Child(tabs[5].Contents, "LabUI").AddComponent<LabUI>();
+			// a lab subject's upgrade button has its label
+			foreach (var p in new[] { new KeyValuePair<string, Type>("m_prefabFoodLabSubject", typeof(FoodLabSubjectContentsUI)),
+				new KeyValuePair<string, Type>("m_prefabFoodNutritiousValueLabSubject", typeof(FoodNutritiousValueLabSubjectContentsUI)),
+				new KeyValuePair<string, Type>("m_prefabFishLabSubject", typeof(FishHeartLabSubjectContentsUI)),
+				new KeyValuePair<string, Type>("m_prefabPlantLabSubject", typeof(PlantLabSubjectContentsUI)) })
+				Child(PrefabPart(lab, p.Key, p.Value, "m_button"), "Text").AddComponent<Text>();
+			var breeder = Child(menu, "BreederInfoUI").AddComponent<BreederInfoUI>();
+			breeder.gameObject.SetActive(false);
+			// an achievement's claim button: its image and label
+			foreach (var p in new[] { new KeyValuePair<string, Type>("m_prefabFishAdultAchievement", typeof(FishAdultAchievementContentsUI)),
+				new KeyValuePair<string, Type>("m_prefabFishBigSizeAchievement", typeof(FishBigSizeAchievementContentsUI)) })
+			{
+				GameObject claim = PrefabPart(breeder, p.Key, p.Value, "m_claimButton");
+				claim.AddComponent<Image>();
+				Child(claim, "Text").AddComponent<Text>();
+			}
+			var tankInfo = Child(menu, "TankInfoUI").AddComponent<TankInfoUI>();
+			tankInfo.gameObject.SetActive(false);
+			foreach (var p in new[] { new KeyValuePair<string, string>("m_addTankButton", "AddTank"), new KeyValuePair<string, string>("m_levelupTankButton", "LevelUpTank") })
+				Child(((Component)Get(tankInfo, p.Key)).gameObject, "NameText").AddComponent<Text>().text = p.Value;
 
 			var quickInfo = (FishQuickInfoUI)Get(Get(tank, "m_fishQuickInfoSystem"), "m_fishQuickInfoUI");
 			Link(new GameObject[] { tankGo, menu }, new Dictionary<Type, Component> {
@@ -162,6 +200,12 @@ namespace Example
 			Child(go, "Button").AddComponent<Image>();
 			go.AddComponent<T>();
 			return new KeyValuePair<GameMgr.ItemBoxType, KeyValuePair<GameObject, float>>(type, new KeyValuePair<GameObject, float>(go, ratio));
+		}
+
+		// the object of a component's field, on a prefab placeholder that already holds that component
+		static GameObject PrefabPart(object owner, string prefab, Type type, string field)
+		{
+			return ((Component)Get(((GameObject)Get(owner, prefab)).AddComponent(type), field)).gameObject;
 		}
 
 		// a prefab placeholder that already holds T, with its sound clips

@@ -58,10 +58,10 @@ namespace UnityEngine
 		{
 			Time.Advance();
 			Input.NextFrame();
+			Action[] actions = s_nextFrame.ToArray();	// sent before this frame (UnitySendMessage comes a frame later)
+			s_nextFrame.Clear();
 			if (s_sceneToLoad != null)
 				LoadScene();
-			Action[] actions = s_nextFrame.ToArray();
-			s_nextFrame.Clear();
 			foreach (Action a in actions)
 				a();
 			foreach (MonoBehaviour b in Behaviours())

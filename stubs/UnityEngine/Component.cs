@@ -15,7 +15,7 @@ namespace UnityEngine
 		public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
 
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
 

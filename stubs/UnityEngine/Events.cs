@@ -7,6 +7,26 @@ namespace UnityEngine.Events
 
 	public abstract class UnityEventBase
 	{
+		// 씬에 저장된 호출 (대상, 메서드 이름): Instantiate 는 이것만 복제본 쪽으로 옮긴다
+		internal readonly List<KeyValuePair<Object, string>> m_persistentCalls = new List<KeyValuePair<Object, string>>();
+
+		// host only: what the editor's UnityEventTools.AddPersistentListener leaves in a scene
+		public void AddPersistentListener(Object target, string methodName)
+		{
+			m_persistentCalls.Add(new KeyValuePair<Object, string>(target, methodName));
+		}
+
+		protected void InvokePersistent(object[] args)
+		{
+			foreach (KeyValuePair<Object, string> call in m_persistentCalls.ToArray())
+				if (call.Key != null)
+					call.Key.GetType().GetMethod(call.Value).Invoke(call.Key, args);
+		}
+	}
+
+	public class UnityEvent<T0> : UnityEventBase
+	{
+		public void Invoke(T0 arg0) { InvokePersistent(new object[] { arg0 }); }
 	}
 
 	public class UnityEvent : UnityEventBase

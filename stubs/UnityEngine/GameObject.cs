@@ -50,13 +50,15 @@ namespace UnityEngine
 		// 계층 활성 변화를 자신과 (스스로 활성인) 자식들에 알린다
 		internal void Propagate(bool on)
 		{
+			// 자식이 Awake/OnEnable 중에 켜졌으면 그때 이미 알렸다 (OnEnable 은 한 번)
+			Transform[] children = m_transform.m_children.Where(t => t.gameObject.m_active).ToArray();
 			foreach (Component c in m_components.ToArray())
 			{
 				MonoBehaviour b = c as MonoBehaviour;
 				if (b != null)
 					b.Activate(on);
 			}
-			foreach (Transform child in m_transform.m_children.ToArray())
+			foreach (Transform child in children)
 				if (child.gameObject.m_active)
 					child.gameObject.Propagate(on);
 		}
@@ -141,10 +143,10 @@ namespace UnityEngine
 				child.gameObject.Collect(type, includeInactive, into);
 		}
 
-		public T GetComponentInChildren<T>()
+		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
 			var list = new List<Component>();
-			Collect(typeof(T), m_placeholder, list);
+			Collect(typeof(T), includeInactive || m_placeholder, list);
 			return (T)(object)(list.Count > 0 ? list[0] : AddIfPlaceholder(typeof(T)));
 		}
 

@@ -140,8 +140,14 @@ namespace UnityEngine
 				Object n;
 				return map.TryGetValue(o, out n) ? n : o;
 			}
-			if (v is Events.UnityEventBase)
-				return Activator.CreateInstance(v.GetType());
+			Events.UnityEventBase ev = v as Events.UnityEventBase;
+			if (ev != null)	// 런타임 리스너는 버리고 씬의 호출만 복제본으로
+			{
+				var n = (Events.UnityEventBase)Activator.CreateInstance(v.GetType());
+				foreach (KeyValuePair<Object, string> call in ev.m_persistentCalls)
+					n.AddPersistentListener((Object)Remap(call.Key, map, depth), call.Value);
+				return n;
+			}
 			Array a = v as Array;
 			if (a != null)
 			{

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UI and renderer components (UnityEngine.UI Text/Image/Button/Toggle/ScrollRect, SpriteRenderer, AudioSource, ParticleSystem, Animation): state only, nothing is drawn or played
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
@@ -82,9 +83,34 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 	}
 
-	public class Toggle : Selectable
+	public class Toggle : Selectable, IPointerClickHandler
 	{
-		public bool isOn { get; set; }
+		public class ToggleEvent : UnityEvent<bool>
+		{
+		}
+
+		bool m_IsOn;
+
+		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+
+		// 값이 바뀌면 onValueChanged 를 부른다 (Unity 처럼)
+		public bool isOn
+		{
+			get { return m_IsOn; }
+			set
+			{
+				if (m_IsOn == value)
+					return;
+				m_IsOn = value;
+				onValueChanged.Invoke(value);
+			}
+		}
+
+		public void OnPointerClick(PointerEventData eventData)
+		{
+			if (interactable && enabled && gameObject.activeInHierarchy)
+				isOn = !isOn;
+		}
 	}
 
 	public class ScrollRect : MonoBehaviour

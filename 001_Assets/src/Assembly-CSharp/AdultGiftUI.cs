@@ -200,7 +200,7 @@ public class AdultGiftUI : MonoBehaviour
 
 				// 버튼들 보여라
 				SetInteractableButtons(true);
-				m_ad10Button.GetComponentInChildren<Text>().text = string.Format("광고\nx{0}", m_adPer);
+				m_ad10Button.GetComponentInChildren<Text>(true).text = string.Format("광고\nx{0}", m_adPer);
 				m_ad10Button.gameObject.SetActive(true);
 				m_rewardButton.gameObject.SetActive(true);
 

@@ -56,7 +56,7 @@ public class FishSelectorUI : MonoBehaviour
 
         if (m_toSelectCount == 0) {
             m_allCheckToggle.isOn = AutoCheck;
-            m_allCheckToggle.GetComponentInChildren<Text>().text = Singleton<GameMgr>.Instance.MultiLang.GetString(122);
+            m_allCheckToggle.GetComponentInChildren<Text>(true).text = Singleton<GameMgr>.Instance.MultiLang.GetString(122);
             m_allCheckToggle.gameObject.SetActive(true);
         } else {
             m_allCheckToggle.gameObject.SetActive(false);

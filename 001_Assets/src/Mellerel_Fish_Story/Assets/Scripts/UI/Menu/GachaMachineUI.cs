@@ -275,7 +275,7 @@ public class GachaMachineUI : MonoBehaviour
         m_selectedCapsule = gachaCapsule;
 
         SetButtonInterable(true);
-        m_againButton.GetComponentInChildren<Text>().text = string.Format("{0}({1})", Singleton<GameMgr>.Instance.MultiLang.GetString(34), m_againCount);
+        m_againButton.GetComponentInChildren<Text>(true).text = string.Format("{0}({1})", Singleton<GameMgr>.Instance.MultiLang.GetString(34), m_againCount);
         m_againButton.gameObject.SetActive(m_selectedCapsule.ContentsType == GachaCapsule.Type.Nothing && m_againCount > 0);
         m_adButton.gameObject.SetActive(m_selectedCapsule.ContentsType != GachaCapsule.Type.Nothing);
 
