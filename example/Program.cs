@@ -101,6 +101,9 @@ namespace Example
 		{
 			GameObject go = Find(typeName, false).gameObject;
 			foreach (SYVIRIO.Tab tab in Resources.FindObjectsOfTypeAll(typeof(SYVIRIO.Tab)))
+				if (open && !tab.Contents.activeSelf && tab.Contents.GetComponent(TypeOf(typeName)) != null)
+					go = tab.Contents;	// of pages alike (the mall's), the one not shown
+			foreach (SYVIRIO.Tab tab in Resources.FindObjectsOfTypeAll(typeof(SYVIRIO.Tab)))
 				if (tab.Contents == go && open)
 				{
 					tab.GetComponentInParent<SYVIRIO.TabManager>().SetActiveTab(tab);

@@ -121,7 +121,7 @@ namespace Example
 			((RectTransform)((GameObject)Get(tank, "m_plantPrefab")).transform).sizeDelta = new Vector2(100, 100);
 			Prefab<SnailUI>(tank, "m_snailPrefab", 1);
 			// the snail crawls to an item box as fast as a fish swims to food
-			Set(((GameObject)Get(tank, "m_snailPrefab")).GetComponent<SnailUI>(), "m_foodFollowingSpeed", 2f);
+			Set(((GameObject)Get(tank, "m_snailPrefab")).GetComponent<SnailUI>(), "m_foodFollowingSpeed", 200f);
 			Prefab<CrabUI>(tank, "m_crabPrefab", 3);
 			// the dirty tank's scratch layer covers the screen
 			((RectTransform)((Component)Get(Get(tank, "m_tankDirtyScratchUI"), "m_fx")).transform).sizeDelta = canvas.sizeDelta;
@@ -148,6 +148,16 @@ namespace Example
 			Set(tabManager, "m_tabs", tabs.ToArray());
 			((RectTransform)tabs[2].Contents.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
 			var mall = Child(tabs[3].Contents, "InternetMallUI").AddComponent<InternetMallUI>();
+			// the mall's pages, each with its list: the parcel mall shown first, the black market
+			var mallTabs = Child(mall.gameObject, "MallTabs").AddComponent<TabManager>();
+			Set(mallTabs, "m_tabs", new[] { GameMgr.MallType.ParcelMall, GameMgr.MallType.BlackMall }.Select(type => {
+				GameObject c = Child(mallTabs.gameObject, type + "/Contents");
+				Set(c.AddComponent<InternetMallTabContents>(), "m_mallType", type);
+				((Component)Get(mall, type == GameMgr.MallType.ParcelMall ? "m_parcelScrollContents" : "m_blackMarketScrollContents")).transform.SetParent(c.transform, false);
+				var tab = c.transform.parent.gameObject.AddComponent<Tab>();
+				Set(tab, "m_contents", c);
+				return tab; }).ToArray());
+			mallTabs.SetActiveTab(mallTabs.Tabs[0]);
 			// the fish selector's toggles call back as wired in the scene
 			var selector = (FishSelectorUI)Get(mall, "m_fishSelectorUI");
 			var profile = ((GameObject)Get(selector, "m_prefabFishProfileUI")).AddComponent<FishProfileUI>();

@@ -28,7 +28,8 @@ namespace UnityEngine
 		static readonly System.Random s_random = new System.Random();
 
 		// int: max 제외, float: max 포함 (Unity 와 같이)
-		public static int Range(int min, int max) { return max <= min ? min : s_random.Next(min, max); }
+		// min > max: Unity answers from (max, min]
+		public static int Range(int min, int max) { return max >= min ? (max == min ? min : s_random.Next(min, max)) : min - s_random.Next(0, min - max); }
 		public static float Range(float min, float max) { return min + (float)s_random.NextDouble() * (max - min); }
 		public static float value { get { return (float)s_random.NextDouble(); } }
 	}
