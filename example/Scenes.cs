@@ -91,6 +91,12 @@ namespace Example
 				((GameObject)Get(tank, root)).SetActive(true);
 			Set(tank.FishBowl, "m_audioClips", Blanks<AudioClip>(2));
 			var gacha = Get(tank, "m_gachaMachineUI");
+			foreach (object owner in new[] { tank.FishBowl, gacha })	// a capsule's speed range and turn chance (1 in 100)
+			{
+				var capsule = ((GameObject)Get(owner, "m_gachaFishPrefab")).AddComponent<GachaCapsule>();
+				Set(capsule, "m_speeds", new[] { 0.5f, 1f });
+				Set(capsule, "m_randoms", new[] { 1, 100 });
+			}
 			Set(gacha, "m_audioClips", Blanks<AudioClip>(2));
 			Array gachaDescs = Fill(gacha, "m_descs", 4);
 			var gachaTypes = new[] { GachaCapsule.Type.Food, GachaCapsule.Type.Gold, GachaCapsule.Type.Heart, GachaCapsule.Type.BreederFame };

@@ -11,27 +11,19 @@ public class FishLifeJobTests
 	static GameMgr Mgr { get { return GameMgr.Instance; } }
 	static TankUI Tank { get { return Mgr.TankUI; } }
 
-	// a saved Home with `adults` grown guppies (male, female, ...) in PlayerPrefs, then "play as guest"
+	// a saved Home with `adults` grown guppies (male, female, ...), then "play as guest"
 	static TankUI LoadGame(int adults, Action<Home> more = null)
 	{
-		Game.Start();
-		var home = new Home();
-		home.Tanks.Add(new Tank(0));
-		for (int i = 0; i < adults; i++)
-		{
-			Fish fish = home.Tanks[0].CreateFish(Mgr.RefFishSpawners.Get(1));
-			fish.m_level = 3;
-			fish.m_maxSize = 4.5f;
-		}
-		if (more != null)
-			more(home);
-		SaveLoad.SaveWithJsonFormatterToPlayerPrefs("myfish.txt", home);
-		Scenes.Set(Mgr, "pauseAll", 0);	// the pause count of a fresh run
-		Application.LoadLevel("start");
-		Application.RunFrame();
-		Program.Run("click TitleUI.OnClickPlayAsGuest");
-		Program.Wait(1);
-		return Tank;
+		return Game.Play(home => {
+			for (int i = 0; i < adults; i++)
+			{
+				Fish fish = home.Tanks[0].CreateFish(Mgr.RefFishSpawners.Get(1));
+				fish.m_level = 3;
+				fish.m_maxSize = 4.5f;
+			}
+			if (more != null)
+				more(home);
+		});
 	}
 
 	// a typed command; false when its target isn't there (no such box now)

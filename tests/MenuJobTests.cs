@@ -15,21 +15,16 @@ public class MenuJobTests
 	// a saved Home: 300000 gold, 100000 hearts, 1000 fame, four grown guppies and a young angelfish
 	static TankUI LoadGame(Action<Home> more = null)
 	{
-		Game.Start();
-		Application.LoadLevel("start");	// the last game's menus close (and save) first
-		Application.RunFrame();
-		var home = new Home { Gold = 300000, HeartXP = 100000, BreederFame = 1000 };
-		home.Tanks.Add(new Tank(0));
-		for (int i = 0; i < 4; i++)
-			home.Tanks[0].CreateFish(Mgr.RefFishSpawners.Get(1)).m_level = 3;
-		home.Tanks[0].CreateFish(Mgr.RefFishSpawners.Get(2));
-		if (more != null)
-			more(home);
-		SaveLoad.SaveWithJsonFormatterToPlayerPrefs("myfish.txt", home);
-		Scenes.Set(Mgr, "pauseAll", 0);	// the pause count of a fresh run
-		Program.Run("click TitleUI.OnClickPlayAsGuest");
-		Program.Wait(1);
-		return Mgr.TankUI;
+		return Game.Play(home => {
+			home.Gold = 300000;
+			home.HeartXP = 100000;
+			home.BreederFame = 1000;
+			for (int i = 0; i < 4; i++)
+				home.Tanks[0].CreateFish(Mgr.RefFishSpawners.Get(1)).m_level = 3;
+			home.Tanks[0].CreateFish(Mgr.RefFishSpawners.Get(2));
+			if (more != null)
+				more(home);
+		});
 	}
 
 	// the active one of T that `which` picks (a row of a list)

@@ -14,36 +14,14 @@ public class TankJobTests
 	// a saved Home with young guppies at `pos` (canvas), then "play as guest"
 	static TankUI LoadGame(int fishes, Vector2 pos)
 	{
-		Game.Start();
-		var home = new Home();
-		home.Tanks.Add(new Tank(0));
-		for (int i = 0; i < fishes; i++)
-		{
-			Fish fish = home.Tanks[0].CreateFish(Mgr.RefFishSpawners.Get(1));
-			fish.m_maxSize = 4.5f;
-			fish.m_pos = pos;
-		}
-		SaveLoad.SaveWithJsonFormatterToPlayerPrefs("myfish.txt", home);
-		return Play();
-	}
-
-	// as in a fresh run: no pause count, and the rewarded-video singleton without the handlers of earlier
-	// game scenes (GoogleAdsManager subscribes once per scene, and an old one's throws)
-	static void Fresh()
-	{
-		Scenes.Set(Mgr, "pauseAll", 0);
-		foreach (string e in new[] { "OnAdLoaded", "OnAdFailedToLoad", "OnAdOpening", "OnAdClosed", "OnAdLeavingApplication", "OnAdRewarded" })
-			Scenes.Set(GoogleMobileAds.Api.RewardBasedVideoAd.Instance, e, null);
-	}
-
-	static TankUI Play()
-	{
-		Fresh();
-		Application.LoadLevel("start");
-		Application.RunFrame();
-		Program.Run("click TitleUI.OnClickPlayAsGuest");
-		Program.Wait(1);
-		return Mgr.TankUI;
+		return Game.Play(home => {
+			for (int i = 0; i < fishes; i++)
+			{
+				Fish fish = home.Tanks[0].CreateFish(Mgr.RefFishSpawners.Get(1));
+				fish.m_maxSize = 4.5f;
+				fish.m_pos = pos;
+			}
+		});
 	}
 
 	static void Run(params string[] lines)
@@ -86,7 +64,6 @@ public class TankJobTests
 	[Fact]
 	public void NewGameTutorialPlaysToItsEnd()
 	{
-		Fresh();
 		TankUI tank = Game.NewGuestGame();
 		Assert.Single(tank.Home.Tanks);
 		Assert.Equal(0, tank.Tank.Id);
