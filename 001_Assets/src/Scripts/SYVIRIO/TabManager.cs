@@ -33,12 +33,5 @@ namespace SYVIRIO
 			if (tab != null)
 				tab.Contents.SetActive(true);
 		}
-
-		// 탭 버튼 클릭 (숨겨진 탭은 눌리지 않는다)
-		public void OnClickTab(int index)
-		{
-			if (m_tabs[index].gameObject.activeInHierarchy)
-				SetActiveTab(m_tabs[index]);
-		}
 	}
 }
