@@ -1,6 +1,7 @@
 // The host's part (what Unity does for the game): registers the stand-in servers and plug-in, loads the
 // "start" scene, runs frames and feeds the commands typed on standard input, one a line.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
@@ -66,10 +67,15 @@ namespace Example
 		}
 
 		#region finding components
+		static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
+
 		static Type TypeOf(string name)
 		{
-			return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name
-				&& (typeof(Component).IsAssignableFrom(t) || t == typeof(GameMgr))) ?? throw new ArgumentException("no component type " + name);
+			Type type;
+			if (!s_types.TryGetValue(name, out type))
+				s_types[name] = type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name
+					&& (typeof(Component).IsAssignableFrom(t) || t == typeof(GameMgr))) ?? throw new ArgumentException("no component type " + name);
+			return type;
 		}
 
 		// the active one of that type, else any

@@ -33,9 +33,8 @@ public class InternetMall
 		m_achievements.Clear();
 		RefreshNum++;
 
-		RefTable<RefInternetMall> refTable = Singleton<GameMgr>.Instance.RefBlackMall;
-		if (GetMallType() == GameMgr.MallType.ParcelMall) refTable = Singleton<GameMgr>.Instance.RefParcelMall;
-		if (GetMallType() == GameMgr.MallType.FishMall) refTable = Singleton<GameMgr>.Instance.RefFishMall;
+		RefTable<RefInternetMall> refTable = GetMallType() == GameMgr.MallType.ParcelMall
+			? Singleton<GameMgr>.Instance.RefParcelMall : Singleton<GameMgr>.Instance.RefBlackMall;
 
 		foreach (RefInternetMall record in refTable.Records.Values)
 		{

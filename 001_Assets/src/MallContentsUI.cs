@@ -19,6 +19,7 @@ public class MallContentsUI : MonoBehaviour {
 	private System.Action<MallContentsUI> m_onReward;
 	private System.Action<MallContentsUI> m_onUnlock;
 	private MallContents m_mallContents;
+	private bool? m_textLocked;		// m_conditionText 이 잠금 해제 조건을 보이는지 (null: 아직 안 씀)
 
 	public MallContents MallContents
 	{
@@ -57,7 +58,11 @@ public class MallContentsUI : MonoBehaviour {
 		m_rewardButton.gameObject.SetActive(!locked);
 		m_unlockButton.interactable = m_mallContents.IsDone;
 		m_rewardButton.interactable = m_mallContents.IsDone;
-		m_conditionText.text = ConditionText(locked ? m_mallContents.UnlockConditions : m_mallContents.Conditions);
+		if(m_textLocked != locked)
+		{
+			m_textLocked = locked;
+			m_conditionText.text = ConditionText(locked ? m_mallContents.UnlockConditions : m_mallContents.Conditions);
+		}
 	}
 
 	string ConditionText(List<MallContents.Condition> conditions)

@@ -78,15 +78,7 @@ namespace UnityEngine
 			Object.FlushDestroy();
 		}
 
-		static List<MonoBehaviour> Behaviours()
-		{
-			var list = new List<MonoBehaviour>();
-			foreach (GameObject go in GameObject.s_all)
-				foreach (Component c in go.m_components)
-					if (c is MonoBehaviour)
-						list.Add((MonoBehaviour)c);
-			return list;
-		}
+		static Object[] Behaviours() { return Resources.FindObjectsOfTypeAll(typeof(MonoBehaviour)); }
 
 		public static void Quit()
 		{
