@@ -1,6 +1,7 @@
 // Jobs 12-17, 22, 26, 27: item boxes, mating, sickness, adult gift, gacha machine, fish bowl, hearts, snails and crabs,
 // offline reward; played on a saved Home loaded as a guest (no tutorial).
 using System;
+using System.Linq;
 using Example;
 using SYVIRIO;
 using UnityEngine;
@@ -66,6 +67,25 @@ public class FishLifeJobTests
 		Assert.Equal(3, tank.Tank.Fishes.Count);
 		Assert.Contains(tank.Tank.Fishes, f => f.m_generation == 2 && f.m_level == 1);
 		Assert.Equal(1, tank.FishHatchingEggAchievementMgr.GetSubjectTotalXP(1));
+	}
+
+	[Fact]
+	public void EggsTakeTheGeneOfEitherParent()
+	{
+		TankUI tank = LoadGame(2);
+		FishUI father = tank.Fishes.First(f => f.Fish.m_gender == GameMgr.Gender.Male), mother = tank.Fishes.First(f => f != father);
+		father.Fish.m_dna = 16;
+		mother.Fish.m_dna = 17;	// half the eggs 17, as with the genes the other way round
+		bool seventeen = false;
+		for (int i = 0; i < 30 && !seventeen; i++)
+		{
+			tank.ItemBoxSpawner.CreateEggFishItemBox(Vector3.zero, father, mother, true);
+			Program.Wait(3);
+			FishUI baby = tank.Fishes.First(f => f != father && f != mother);
+			seventeen = baby.Fish.m_dna == 17;
+			tank.RemoveFish(baby);
+		}
+		Assert.True(seventeen);
 	}
 
 	[Fact]
@@ -146,6 +166,27 @@ public class FishLifeJobTests
 		Program.Run("open GachaMachineUI");
 		PullAndTake(tank, "OnClickADReward", 2);
 		Assert.False(Mgr.PauseAll);
+
+		// the drawn capsule rests on the goal; an empty one pulled again with an ad is gone
+		var gacha = (GachaMachineUI)Program.Find("GachaMachineUI", false);
+		var goal = (Transform)Scenes.Get(gacha, "m_gachaRewardGoalPivot");
+		goal.localPosition = new Vector3(0, 200, 0);	// above the machine, as in the scene
+		GachaCapsule empty = null;
+		for (int i = 0; i < 30 && empty == null; i++)
+		{
+			Program.Run("open GachaMachineUI");
+			Program.Run("click GachaMachineUI.OnClick");
+			Program.Wait(2);
+			var drawn = (GachaCapsule)Scenes.Get(gacha, "m_selectedCapsule");
+			Assert.True(Vector3.Distance(goal.position, drawn.transform.position) < 0.001f);
+			if (drawn.ContentsType == GachaCapsule.Type.Nothing)
+				empty = drawn;
+			else
+				Program.Run("click GachaMachineUI.OnCloseClick 1");
+		}
+		Program.Run("click GachaMachineUI.OnClickAgain");
+		Assert.False(empty);
+		Program.Run("close GachaMachineUI");
 	}
 
 	[Fact]
@@ -195,7 +236,10 @@ public class FishLifeJobTests
 	[Fact]
 	public void ScratchingTheDirtyTankPaysForTheTimeAway()
 	{
-		TankUI tank = LoadGame(2, home => home.LastTime = DateTime.Now.AddHours(-2));
+		TankUI tank = LoadGame(2, home => {
+			home.LastTime = DateTime.Now.AddHours(-2);
+			home.FishLab.LabSubjects[1] = new FishHeartLabSubject { RefSpawnerId = 1, XP = 5 };	// 5 hearts a second a fish
+		});
 		Assert.True(Program.Find("TankDirtyScratchUI").gameObject.activeSelf);
 		Assert.True(Mgr.PauseAll);
 		for (int y = 40; y < 1280; y += 160)
@@ -208,6 +252,7 @@ public class FishLifeJobTests
 		Program.Wait(1);
 		Program.Run("click OfflineRewardUI.OnClickClaim");
 		Assert.Equal(2 * 120, Int(tank.Gold));
+		Assert.InRange(Int(tank.HeartXP), 2 * 5 * 7200, 2 * 5 * 7210);
 		Assert.Equal(50, tank.FoodRecharger.Food);
 		Assert.False(Mgr.PauseAll);
 	}

@@ -35,12 +35,13 @@ public class RuleTests
 		food.IncSubjectXP(3, 4);
 		Assert.Equal(0, food.GetSubject(3).Level);
 		Assert.Equal(70, food.GetMaxFood(3));
-		food.IncSubjectXP(3, 6);	// max XP reached: next level, XP starts again; done but not completed
+		food.IncSubjectXP(3, 6);	// max XP reached at the max level: completed, XP kept at max XP
 		FoodLabSubject s3 = food.GetSubject(3);
-		Assert.Equal(new[] { 1, 0 }, new[] { s3.Level, s3.XP });
+		Assert.Equal(new[] { 1, 10 }, new[] { s3.Level, s3.XP });
 		Assert.True(s3.IsDone);
-		Assert.True(food.LabSubjects.ContainsKey(3));
-		Assert.Equal(100, food.GetMaxFood(3));
+		Assert.Same(s3, food.CompletedLabSubjects[3]);
+		Assert.False(food.LabSubjects.ContainsKey(3));
+		Assert.Equal(150, food.GetMaxFood(3));
 
 		food.IncSubjectXP(4, 25);	// stops at the max level; XP left over completes the subject, clamped to max XP
 		FoodLabSubject s4 = food.GetSubject(4);
@@ -254,8 +255,11 @@ public class RuleTests
 			Run(server.CoLoadGameDataForFenvoVo((x, data) => load = data == null ? x : 0));
 			Run(server.CoBuyItemForFenvoVo("snail", "invoice", (x, sku) => buy = sku == null ? x : 0));
 			Run(server.CoGetSubscribedProductsForFenvoVo(x => products = x));
+			bool saved = true;
+			Run(server.CoSaveGameDataForFenvoVo(new Home(), x => saved = x));
 			Assert.Equal(new[] { -1, -1, -1, 100 }, new[] { link, has, load, buy });
 			Assert.Null(products);
+			Assert.False(saved);
 			Assert.Equal("unknown", server.AccessToken);
 		}
 		finally

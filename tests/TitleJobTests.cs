@@ -48,6 +48,10 @@ public class TitleJobTests
 		Assert.True(Active(title, "m_backImagePort"));
 		foreach (StartScene.GachaFish fish in title.GetComponentsInChildren<StartScene.GachaFish>())
 			Assert.NotNull(((Image)Scenes.Get(fish, "m_fishImage")).sprite);
+		Title();	// the title again: its managers stay one each
+		Program.Wait(0.1f);
+		Assert.Single(Resources.FindObjectsOfTypeAll(typeof(FenvoVo.FenvoVoSDKMgr)));
+		Assert.Single(Resources.FindObjectsOfTypeAll(typeof(ThirdParty.JCGSSDKMgr)));
 	}
 
 	[Fact]
@@ -64,6 +68,17 @@ public class TitleJobTests
 	public void PlayWithGoogleLoadsServerHome()
 	{
 		SignInTwice("OnClickPlayAsGoogle");
+
+		// the server keeps no game for the account (it is in Google saved games), and those fail to open: the title stays
+		JCGS.JCGSServer.Register();
+		ThirdParty.JCGSSDKMgr.Instance.Logout();
+		Component title = Title();
+		Program.Run("click TitleUI.OnClickPlayAsGoogle");
+		GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
+		Program.Wait(1);
+		Assert.Same(title, Program.Find("TitleUI"));
+		Assert.False(((GameObject)Scenes.Get(title, "m_loading")).activeSelf);
+		ThirdParty.JCGSSDKMgr.Instance.Logout();
 	}
 
 	[Fact]

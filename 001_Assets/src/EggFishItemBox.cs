@@ -135,12 +135,12 @@ public class EggFishItemBox : ItemBox
         {
             fishUI.Fish.m_dna = FatherFishDNA;
         }
-        else if (FatherFishDNA == (char)17 && MotherFishDNA == (char)16)
+        else if ((FatherFishDNA == (char)17 && MotherFishDNA == (char)16) || (FatherFishDNA == (char)16 && MotherFishDNA == (char)17))
         {
             if (Random.Range(0, 2) == 0)
                 fishUI.Fish.m_dna = 17;
         }
-        else if (FatherFishDNA == (char)16 && MotherFishDNA == (char)0)
+        else if ((FatherFishDNA == (char)16 && MotherFishDNA == (char)0) || (FatherFishDNA == (char)0 && MotherFishDNA == (char)16))
         {
             if (Random.Range(0, 2) == 0)
                 fishUI.Fish.m_dna = 0;

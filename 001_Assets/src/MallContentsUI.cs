@@ -31,6 +31,7 @@ public class MallContentsUI : MonoBehaviour {
 		m_onReward = onReward;
 		m_onUnlock = onUnlock;
 		m_mallContents = mallContents;
+		m_textLocked = null;
 
 		MallContents.Reward reward = mallContents.RewardFor;
 		m_rewardText.text = string.Format("x{0}", reward.m_rewardCount);

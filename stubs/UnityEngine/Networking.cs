@@ -72,7 +72,7 @@ namespace UnityEngine
 		public void AddField(string fieldName, int i) { m_fields[fieldName] = i.ToString(); }
 	}
 
-	public class WWW : CustomYieldInstruction
+	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
@@ -90,5 +90,6 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
 		public override bool keepWaiting { get { return false; } }
+		public void Dispose() { }
 	}
 }

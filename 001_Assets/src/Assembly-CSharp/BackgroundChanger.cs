@@ -73,6 +73,7 @@ public class BackgroundChanger : MonoBehaviour
         {
             var chdObj = objs[0];
             DestroyImmediate(chdObj.GetComponent<Image>().sprite.texture);
+            DestroyImmediate(chdObj.GetComponent<Image>().sprite);
             DestroyImmediate(chdObj);
             objs.RemoveAt(0);
             yield return null;

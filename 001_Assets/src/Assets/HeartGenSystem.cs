@@ -40,7 +40,7 @@ public class HeartGenSystem
 		m_dirty = true;
 	}
 
-	private BigInteger GetXP()
+	public BigInteger GetXP()
 	{
 		TankUI tankUI = Singleton<GameMgr>.Instance.TankUI;
 		BigInteger xp = 0;

@@ -544,7 +544,7 @@ public class TankUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBe
     // 현재 수마 레벨업 가능
     public bool CanLevelUpTank(Tank tank)
     {
-        return HeartToLevelUpTank(tank) < HeartXP && tank.Level < SYVIRIO.Singleton<GameMgr>.Instance.TankUI.GetTankMaxLevel(tank.Id);
+        return HeartToLevelUpTank(tank) <= HeartXP && tank.Level < SYVIRIO.Singleton<GameMgr>.Instance.TankUI.GetTankMaxLevel(tank.Id);
     }
     // 수조 최대 개수
     public int TankLimit { get { return 2; } }

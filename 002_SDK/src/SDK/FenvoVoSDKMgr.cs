@@ -32,6 +32,10 @@ namespace FenvoVo
 				created = true;
 				ins = this;
 			}
+			else
+			{
+				Destroy(this.gameObject);
+			}
 		}
 
 		private enum WebViewMessage{CancelWebView=1, AuthSuccess=2, AuthFailure=3, Logout=4,

@@ -60,7 +60,7 @@ namespace SYVIRIO
 
 			setPage (0);
 
-			m_maxPage = m_speechTexts.Count / m_maxLinesOnPage + 1;
+			m_maxPage = (m_speechTexts.Count - 1) / m_maxLinesOnPage;
 
 			m_endPointImage.gameObject.SetActive (false);
 		}
@@ -117,7 +117,7 @@ namespace SYVIRIO
 
 		// IPointerDownHandler
 		public void OnPointerDown (PointerEventData eventData) {
-			if (m_curPage == m_maxPage) {
+			if (m_curPage == m_maxPage && m_cursor >= m_maxCursor) {
 				if (null != OnClose) {
 					OnClose ();
 					OnClose = null;

@@ -36,7 +36,7 @@ namespace SYVIRIO
 			case TextStyle.Nothing:
 				break;
 			case TextStyle.V_Only:
-				m_text.text = string.Format ("{0:#}", m_value);
+				m_text.text = string.Format ("{0:0}", m_value);
 				break;
 
 			case TextStyle.V_Percent:

@@ -32,7 +32,7 @@ namespace SYVIRIO
 			var top = transform.localPosition + Vector3.up * m_timeout * m_speed;
 			transform.localPosition = Vector3.MoveTowards (transform.localPosition, top, Time.deltaTime * m_speed);
 
-			m_text.color = Color.Lerp (prev, next, (m_elapsed / m_timeout) - (m_timeout * 0.5f));
+			m_text.color = Color.Lerp (prev, next, (m_elapsed / m_timeout) - 0.5f);
 
 			if (m_timeout < m_elapsed) {
 				Destroy (gameObject);

@@ -20,11 +20,9 @@ namespace SYVIRIO
 		public static T LoadWithBinaryFormatter<T>(string fileName) {
 			if (File.Exists (fileName)) {
 				BinaryFormatter bf = new BinaryFormatter ();
-				FileStream file = File.Open (fileName, FileMode.Open);
-				var result = (T)bf.Deserialize(file);
-				file.Close ();
-
-				return result;
+				using (FileStream file = File.Open (fileName, FileMode.Open)) {
+					return (T)bf.Deserialize(file);
+				}
 			}
 
 			return default(T);

@@ -13,7 +13,7 @@ public class BreederFameItemBox : ItemBox {
     public override void GiveReward()
     {
         if (XP == 0)
-            GameMgr.Instance.TankUI.BreederFame += UnityEngine.Random.Range(m_minReward, m_maxReward);
+            GameMgr.Instance.TankUI.BreederFame += UnityEngine.Random.Range(m_minReward, m_maxReward + 1);
         else
             GameMgr.Instance.TankUI.BreederFame += XP;
     }

@@ -79,7 +79,7 @@ public class BreederInfoUI : MonoBehaviour
 
         // 물고기 연구실 설정
         m_fishLabSubjectScrollContents.Clear();
-        GameMgr.Instance.TankUI.StartCoroutine(LoadingFishLabSubjects());
+        StartCoroutine(LoadingFishLabSubjects());
 
         m_signinWithFenvoVoText.text = (FenvoVoSDKMgr.Instance.IsLogin()) ? GameMgr.Instance.MultiLang.GetString(129) : GameMgr.Instance.MultiLang.GetString(130);
 

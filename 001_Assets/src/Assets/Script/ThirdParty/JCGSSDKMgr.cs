@@ -237,7 +237,8 @@ namespace ThirdParty {
             WWW www = new WWW(HostAddress + "api/v1/saveGameData", formData, postHeader);
             yield return www;
 
-            callback.Invoke(true);
+            callback.Invoke(string.IsNullOrEmpty(www.error));
+            www.Dispose();
         }
 
         private static bool created = false;
@@ -250,6 +251,10 @@ namespace ThirdParty {
                 created = true;
 
                 ins = this;
+            }
+            else
+            {
+                Destroy(this.gameObject);
             }
         }
 

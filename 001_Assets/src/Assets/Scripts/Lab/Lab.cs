@@ -52,7 +52,7 @@ public class Lab<T> where T : LabSubject, new()
 
         subject.XP += xp;
 
-        while (subject.XP >= subject.GetMaxXP())
+        while (subject.XP >= subject.GetMaxXP() && !subject.IsDone)
         {
             subject.Level++;
             subject.XP -= subject.GetMaxXP();
@@ -75,7 +75,7 @@ public class Lab<T> where T : LabSubject, new()
             return;
         }
 
-        if (subject.XP >= subject.GetMaxXP())
+        if (subject.IsDone)
         {
             subject.XP = subject.GetMaxXP();
             m_completedSubjects.Add(subject.RefSpawnerId, subject);

@@ -217,11 +217,10 @@ namespace StartScene
 										
 										if( s == SavedGameRequestStatus.Success ){
 											SYVIRIO.Singleton<GameMgr>.Instance.LoadedHome = Newtonsoft.Json.JsonConvert.DeserializeObject<Home>( System.Text.Encoding.UTF8.GetString( data ) );
+											Application.LoadLevel( m_sceneName );
 										}else{
 											m_loading.SetActive( false ) ;	// 로딩 끝나면 로딩 이미지 감추고...
 										}
-										
-										Application.LoadLevel( m_sceneName );
 									});
 								});
 							

@@ -31,6 +31,7 @@ public class FishQuickInfoUI : MonoBehaviour
         if (m_fish != null) {
             if (m_fish.FishState == GameMgr.FishState.Sick) {
                 m_stateText.text = Singleton<GameMgr>.Instance.MultiLang.GetString(95);
+                m_stateText.gameObject.SetActive(true);
             } else {
                 m_stateText.gameObject.SetActive(false);
             }

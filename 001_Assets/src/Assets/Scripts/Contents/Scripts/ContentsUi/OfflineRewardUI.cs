@@ -30,7 +30,7 @@ public class OfflineRewardUI : MonoBehaviour
 
 	#region `MonoBehaviour` functions
 
-	// 비운 시간만큼 수조가 벌었을 것: 물고기마다 분당 기본점수만큼 골드와 하트 생성량만큼 하트, 먹이는 충전기대로
+	// 비운 시간만큼 수조가 벌었을 것: 물고기마다 분당 기본점수만큼 골드, 초당 하트 생성량만큼 하트, 먹이는 충전기대로
 	void OnEnable()
 	{
 		Singleton<GameMgr>.Instance.BackSpaceFunctors.Add( OnClickClaim ) ;
@@ -39,11 +39,10 @@ public class OfflineRewardUI : MonoBehaviour
 		int minutes = (int)( RewardTime / 60 ) ;
 
 		m_gold = 0 ;
-		m_heart = 0 ;
+		m_heart = tankUI.BreederXPGenSystem.GetXP() * (int)RewardTime ;
 		foreach( FishUI fish in tankUI.Fishes )
 		{
 			m_gold += fish.RefFishSpawner.baseScore * minutes ;
-			m_heart += FishUI.GenXP2( fish.RefFishSpawner ) * minutes ;
 		}
 		m_food = System.Math.Min( tankUI.FoodRecharger.MaxFood - tankUI.FoodRecharger.Food, (int)( RewardTime / tankUI.FoodRecharger.FoodGenTime ) * tankUI.FoodRecharger.FoodGenCount ) ;
 

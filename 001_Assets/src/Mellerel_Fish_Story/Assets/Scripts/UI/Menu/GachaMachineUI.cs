@@ -244,6 +244,7 @@ public class GachaMachineUI : MonoBehaviour
             if (result.m_success == true)
             {
                 m_gachaMachineRewardUI.gameObject.SetActive(false);
+                Destroy(m_selectedCapsule.gameObject);
                 m_againCount--;
             }
             else
@@ -271,7 +272,7 @@ public class GachaMachineUI : MonoBehaviour
             yield return null;
         }
 
-        gachaCapsule.transform.localPosition = m_gachaRewardGoalPivot.position;
+        gachaCapsule.transform.position = m_gachaRewardGoalPivot.position;
         m_selectedCapsule = gachaCapsule;
 
         SetButtonInterable(true);
