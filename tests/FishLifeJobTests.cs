@@ -150,6 +150,7 @@ public class FishLifeJobTests
 		Func<int> have = () => type == GachaCapsule.Type.Gold ? Int(tank.Gold) : type == GachaCapsule.Type.Heart ? Int(tank.HeartXP)
 			: type == GachaCapsule.Type.Food ? tank.FoodRecharger.Food : tank.BreederFame;
 		int before = have();
+		Scenes.Set(tank.FoodRecharger, "m_elapsedTime", 0f);	// no food grows back in these seconds
 		Program.Run("click GachaMachineUI." + close);
 		Program.Wait(3);
 		Assert.Equal(before + count * per, have());
@@ -195,6 +196,7 @@ public class FishLifeJobTests
 		TankUI tank = LoadGame(0, home => home.Gold = 1000);
 		Program.Run("open ShopTabContents");
 		Program.Wait(1);
+		Scenes.Set(Program.Find("InternetMallUI"), "m_gachaRandomRatio", 0f);	// no gacha machine after the reward
 		Program.Run("click MallContentsUI.OnClickReward");
 		Assert.Equal(1, tank.FishBowl.GachaCapsuleCount);
 		Program.Run("click InternetMallUI.OnCloseClick");
