@@ -122,8 +122,8 @@ public class EggFishItemBox : ItemBox
         fishUI.Fish.m_pos = transform.localPosition;
         fishUI.Fish.m_generation = Mathf.Clamp(Generation + 1, 1, 2000000000);
         var tempMaxSize = Mathf.Lerp(FatherFishSize, MotherFishSize, Random.Range(0.0f, 1.0f));
-        var minMxSize = RefFishSpawner.size[1]*0.8f;
-        var maxMxSize = RefFishSpawner.size[1]*1.2f;
+        var minMxSize = RefFishSpawner.size[1]*GameMgr.FISH_SIZE_RANDOM_MIN;
+        var maxMxSize = RefFishSpawner.size[1]*GameMgr.FISH_SIZE_RANDOM_MAX;
         var genRatio = fishUI.Fish.m_generation / 255.0f;
         fishUI.Fish.m_maxSize = Mathf.Lerp(tempMaxSize,Mathf.Lerp(minMxSize,maxMxSize,genRatio),Random.Range(0.0f,1.0f));
 

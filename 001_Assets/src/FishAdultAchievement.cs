@@ -34,6 +34,6 @@ public class FishAdultAchievement : FishAchievement
         {
             m_refFishSpawner = Singleton<GameMgr>.Instance.RefFishSpawners.Get(RefSpawnerId);
         }
-        return (m_refFishSpawner.baseScore + m_totalCompletedCount) * 5;
+        return (m_refFishSpawner.baseScore + m_totalCompletedCount) * GameMgr.FISH_ADULT_ACHIEVEMENT_REWARD_COUNT;
     }
 }

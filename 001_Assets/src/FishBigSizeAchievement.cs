@@ -14,13 +14,13 @@ public class FishBigSizeAchievement : FishAchievement
             {
                 m_refFishSpawner = Singleton<GameMgr>.Instance.RefFishSpawners.Get(RefSpawnerId);
             }
-            return Mathf.Lerp(m_refFishSpawner.size[1] * 0.8f, m_refFishSpawner.size[1], m_totalCompletedCount / 10.0f);
+            return Mathf.Lerp(m_refFishSpawner.size[1] * GameMgr.FISH_SIZE_RANDOM_MIN, m_refFishSpawner.size[1], m_totalCompletedCount / 10.0f);
         }
     }
 
     public override int GetMaxXP()
     {
-        return 1;
+        return GameMgr.FISH_BIGSIZE_ACHIEVEMENT_TO_COLLECT_COUNT;
     }
 
     public override GameMgr.AchievementRewardType GetRewardType()
@@ -34,6 +34,6 @@ public class FishBigSizeAchievement : FishAchievement
         {
             m_refFishSpawner = Singleton<GameMgr>.Instance.RefFishSpawners.Get(RefSpawnerId);
         }
-        return (m_refFishSpawner.baseScore * m_refFishSpawner.baseScore + m_totalCompletedCount)*100;
+        return (m_refFishSpawner.baseScore * m_refFishSpawner.baseScore + m_totalCompletedCount)*GameMgr.FISH_BIGSIZE_ACHIEVEMENT_REWARD_COUNT;
     }
 }

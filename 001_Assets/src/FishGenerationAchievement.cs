@@ -20,7 +20,7 @@ public class FishGenerationAchievement : FishAchievement
 
     public override int GetMaxXP()
     {
-        return 1;
+        return GameMgr.FISH_GENERATION_ACHIEVEMENT_TO_COLLECT_COUNT;
     }
 
     public override GameMgr.AchievementRewardType GetRewardType()
@@ -34,6 +34,6 @@ public class FishGenerationAchievement : FishAchievement
         {
             m_refFishSpawner = Singleton<GameMgr>.Instance.RefFishSpawners.Get(RefSpawnerId);
         }
-        return (m_refFishSpawner.baseScore * m_refFishSpawner.baseScore + m_totalCompletedCount)*100;
+        return (m_refFishSpawner.baseScore * m_refFishSpawner.baseScore + m_totalCompletedCount)*GameMgr.FISH_GENERATION_ACHIEVEMENT_REWARD_COUNT;
     }
 }

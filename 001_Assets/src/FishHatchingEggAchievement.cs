@@ -6,7 +6,7 @@ public class FishHatchingEggAchievement : FishAchievement
 {
     public override int GetMaxXP()
     {
-        return 10;
+        return GameMgr.FISH_HATCHING_EGG_ACHIEVEMENT_TO_COLLECT_COUNT;
     }
 
     public override GameMgr.AchievementRewardType GetRewardType()
@@ -20,6 +20,6 @@ public class FishHatchingEggAchievement : FishAchievement
         {
             m_refFishSpawner = Singleton<GameMgr>.Instance.RefFishSpawners.Get(RefSpawnerId);
         }
-        return m_refFishSpawner.baseScore * m_refFishSpawner.baseScore * 100;
+        return m_refFishSpawner.baseScore * m_refFishSpawner.baseScore * GameMgr.FISH_HATCHING_EGG_ACHIEVEMENT_REWARD_COUNT;
     }
 }

@@ -18,7 +18,7 @@ public class FoodLab : Lab<FoodLabSubject> {
 			return subject.MaxFood;
 		}
 
-		return 50;
+		return GameMgr.FOOD_LIMIT_MIN;
 	}
 
 	public int GetXP(int refLabId) {
@@ -27,7 +27,7 @@ public class FoodLab : Lab<FoodLabSubject> {
 			return subject.FoodEatXP;
 		}
 
-		return 1;
+		return GameMgr.FOOD_XP_MIN;
 	}
 
 	public int GetNutritiousValue(int refLabId) {
@@ -36,7 +36,7 @@ public class FoodLab : Lab<FoodLabSubject> {
 			return subject.Level + 1;
 		}
 
-		return 1;
+		return GameMgr.FOOD_NUTRITIOUS_VALUE_MIN;
 	}
 
 	public override void CanLab(bool b) {

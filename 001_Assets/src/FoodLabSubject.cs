@@ -15,12 +15,12 @@ public class FoodLabSubject : LabSubject {
 	
 	[JsonIgnore]
 	public int MaxFood {
-		get { return 50 + (XP + Level * GetMaxXP()) * 5; }
+		get { return GameMgr.FOOD_LIMIT_MIN + (XP + Level * GetMaxXP()) * 5; }
 	}
 
 	[JsonIgnore]
 	public int FoodEatXP {
-		get { return 1 + XP * XP * XP; }
+		get { return GameMgr.FOOD_XP_MIN + XP * XP * XP; }
 	}
 
 	public override int GetMaxXP() {

@@ -18,15 +18,15 @@ public class FoodLabSubjectContentsUI : LabSubjectContentsUI<FoodLabSubject> {
 		base.SetLabSubject(labSubject);
 
 		switch (m_labSubject.RefSpawnerId) {
-		case 4:
+		case GameMgr.FOOD_LAB_ID_FOR_GEN_COUNT:
 			Image.sprite = GameMgr.Instance.TankUI.FoodSpeedSprite;
 			m_genXPText.text = string.Format("{0}:{1}", GameMgr.Instance.MultiLang.GetString(48), m_labSubject.GenCount);
 			break;
-		case 3:
+		case GameMgr.FOOD_LAB_ID_FOR_MAX_LIMIT:
 			Image.sprite = GameMgr.Instance.TankUI.FoodMaxSprite;
 			m_genXPText.text = string.Format("{0}:{1}", GameMgr.Instance.MultiLang.GetString(50), m_labSubject.MaxFood);
 			break;
-		case 1:
+		case GameMgr.FOOD_LAB_ID_FOR_XP:
 			m_genXPText.text = string.Format("{0}:{1}", GameMgr.Instance.MultiLang.GetString(76), BigInteger.WithNumericUnit(m_labSubject.FoodEatXP));
 			break;
 		}
@@ -36,13 +36,13 @@ public class FoodLabSubjectContentsUI : LabSubjectContentsUI<FoodLabSubject> {
 		base.UpdateValue();
 
 		switch (m_labSubject.RefSpawnerId) {
-		case 4:
+		case GameMgr.FOOD_LAB_ID_FOR_GEN_COUNT:
 			m_genXPText.text = string.Format("{0}:{1}", GameMgr.Instance.MultiLang.GetString(48), m_labSubject.GenCount);
 			break;
-		case 3:
+		case GameMgr.FOOD_LAB_ID_FOR_MAX_LIMIT:
 			m_genXPText.text = string.Format("{0}:{1}", GameMgr.Instance.MultiLang.GetString(50), m_labSubject.MaxFood);
 			break;
-		case 1:
+		case GameMgr.FOOD_LAB_ID_FOR_XP:
 			m_genXPText.text = string.Format("{0}:{1}", GameMgr.Instance.MultiLang.GetString(76), BigInteger.WithNumericUnit(m_labSubject.FoodEatXP));
 			break;
 		}

@@ -27,7 +27,7 @@ public class FoodNutritiousValueLabSubjectContentsUI : FoodLabSubjectContentsUI 
 		base.UpdateValue();
 
 		switch (m_labSubject.RefSpawnerId) {
-		case 2:
+		case GameMgr.FOOD_LAB_ID_FOR_NUTRITIOUS_VALUE:
 			Image.sprite = GameMgr.Instance.TankUI.FoodSprites[m_labSubject.Level];
 			m_image2.sprite = GameMgr.Instance.TankUI.FoodSprites[m_labSubject.Level + 1];
 			m_genXPText.text = string.Format("{0}:{1}", GameMgr.Instance.MultiLang.GetString(55), m_labSubject.Level + 1);

@@ -16,14 +16,14 @@ public class FoodRecharger {
 	[JsonIgnore]
 	public int MaxFood {
 		get {
-			return GameMgr.Instance.TankUI.FoodLab.GetMaxFood(3);
+			return GameMgr.Instance.TankUI.FoodLab.GetMaxFood(GameMgr.FOOD_LAB_ID_FOR_MAX_LIMIT);
 		}
 	}
 
 	[JsonIgnore]
 	public int XP {
 		get {
-			return GameMgr.Instance.TankUI.FoodLab.GetXP(1);
+			return GameMgr.Instance.TankUI.FoodLab.GetXP(GameMgr.FOOD_LAB_ID_FOR_XP);
 		}
 	}
 
@@ -65,14 +65,14 @@ public class FoodRecharger {
 	[JsonIgnore]
 	public float FoodGenTime {
 		get {
-			return 60f;
+			return GameMgr.FOOD_GEN_MAX_TIME;
 		}
 	}
 
 	[JsonIgnore]
 	public int FoodGenCount {
 		get {
-			return GameMgr.Instance.TankUI.FoodLab.GetGenCount(4);
+			return GameMgr.Instance.TankUI.FoodLab.GetGenCount(GameMgr.FOOD_LAB_ID_FOR_GEN_COUNT);
 		}
 	}
 

@@ -527,9 +527,9 @@ public class TankUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBe
         return 10 + (int)Mathf.Log(level, 1.5f);
     }
     // 수조 추가에 필요한 coin
-    public int CoinToAddTank { get { return Home.Tanks.Count * 200000; } }
+    public int CoinToAddTank { get { return Home.Tanks.Count * GameMgr.ADD_TANK_COIN; } }
     // 수조 추가 가능
-    public bool CanAddTank { get { return (BigInteger)CoinToAddTank < Gold && this.Home.Tanks.Count < 2; }  } 
+    public bool CanAddTank { get { return (BigInteger)CoinToAddTank < Gold && this.Home.Tanks.Count < GameMgr.TANK_LIMIT_MAX; }  } 
     // 물고기 레벨업하기 위한 양식 포인트
     public BigInteger HeartToLevelUpTank(Tank tank)
     {
@@ -547,7 +547,7 @@ public class TankUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBe
         return HeartToLevelUpTank(tank) <= HeartXP && tank.Level < SYVIRIO.Singleton<GameMgr>.Instance.TankUI.GetTankMaxLevel(tank.Id);
     }
     // 수조 최대 개수
-    public int TankLimit { get { return 2; } }
+    public int TankLimit { get { return GameMgr.TANK_LIMIT_MAX; } }
     // Gold 지정된 Getter/Setter
     public BigInteger Gold { get { return Home.Gold; } set { Home.Gold = value; } }
     // UI 읽기 전용 스프라이트
@@ -694,7 +694,7 @@ new Parameter(
         {
             TimeSpan timeSpan = DateTime.Now - this.Home.LastTime;
             // 최소 10분동안 화면이 꺼져잇으면 보상 적용
-            if (timeSpan.TotalSeconds > (60 * 10))
+            if (timeSpan.TotalSeconds > GameMgr.OFFLINE_REWARD_TIME)
             {
                 m_tankDirtyScratchUI.OnComplete = () =>
                 {
@@ -789,7 +789,7 @@ FirebaseAnalytics.ParameterItemName, "OnShowPlantInfo"));
     // 수조내에 먹이 생성하기
     private void GenFoodToTank(Vector2 tabPos, bool decFood)
     {
-        FoodLabSubject foodLabSubject = Singleton<GameMgr>.Instance.TankUI.FoodLab.GetSubject(2);
+        FoodLabSubject foodLabSubject = Singleton<GameMgr>.Instance.TankUI.FoodLab.GetSubject(GameMgr.FOOD_LAB_ID_FOR_NUTRITIOUS_VALUE);
         int curLevel = foodLabSubject.Level;
         if (UnityEngine.Random.Range(0.0f, 1.0f) >= (1.0f - foodLabSubject.FoodRatio))
         {

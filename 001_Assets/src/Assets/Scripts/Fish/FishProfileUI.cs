@@ -85,7 +85,7 @@ public class FishProfileUI : MonoBehaviour
         m_fishImage.sprite = m_fish.SpriteAnimator.CurSpriteClip.CurSprite;
         m_fishImage.color = m_fish.SpriteAnimator.GetComponent<SpriteRenderer>().color;
 
-        m_fishSizeGuageBar.MaxValue = m_fish.RefMaxSize * 1.2f;
+        m_fishSizeGuageBar.MaxValue = m_fish.RefMaxSize * GameMgr.FISH_SIZE_RANDOM_MAX;
         m_fishSizeGuageBar.Value = m_fish.Size;
 
         m_fishNameText.text = string.Format("{0}", Singleton<GameMgr>.Instance.MultiLang.GetString(m_fish.RefFishSpawner.nameStringId));

@@ -111,7 +111,7 @@ public class LabUI : MonoBehaviour
         m_doingEffect++;
         foreach (var entry in GameMgr.Instance.TankUI.FoodLab.LabSubjects)
         {
-            if (entry.Key == 2)
+            if (entry.Key == GameMgr.FOOD_LAB_ID_FOR_NUTRITIOUS_VALUE)
             {
                 AddSubject<FoodLabSubject, FoodNutritiousValueLabSubjectContentsUI>(m_foodLabSubjectScrollContents, m_prefabFoodNutritiousValueLabSubject, entry.Value);
             }
@@ -125,7 +125,7 @@ public class LabUI : MonoBehaviour
 
         foreach (var entry in GameMgr.Instance.TankUI.FoodLab.CompletedLabSubjects)
         {
-            if (entry.Key == 2)
+            if (entry.Key == GameMgr.FOOD_LAB_ID_FOR_NUTRITIOUS_VALUE)
             {
                 AddSubject<FoodLabSubject, FoodNutritiousValueLabSubjectContentsUI>(m_foodLabSubjectScrollContents, m_prefabFoodNutritiousValueLabSubject, entry.Value);
             }

@@ -232,7 +232,7 @@ public class TankInfoUI : MonoBehaviour
         m_leftButton.gameObject.SetActive( GameMgr.Instance.TankUI.Home.Tanks.Count > 1 );
         m_rightButton.gameObject.SetActive( GameMgr.Instance.TankUI.Home.Tanks.Count > 1 );
         
-        m_addTankButton.gameObject.SetActive( GameMgr.Instance.TankUI.Home.Tanks.Count < 2 );
+        m_addTankButton.gameObject.SetActive( GameMgr.Instance.TankUI.Home.Tanks.Count < GameMgr.TANK_LIMIT_MAX );
     }
 
     public void OnClickAddTank()

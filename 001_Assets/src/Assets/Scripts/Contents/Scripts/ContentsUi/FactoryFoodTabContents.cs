@@ -46,7 +46,7 @@ public class FactoryFoodTabContents : SYVIRIO.TabContents, UnityEngine.EventSyst
 		
 		FoodFactoryUI foodFactoryUI = obj.GetComponent<FoodFactoryUI>();
 
-		FoodLabSubject subject = SYVIRIO.Singleton<GameMgr>.Instance.TankUI.FoodLab.GetSubject( 2 ) ;
+		FoodLabSubject subject = SYVIRIO.Singleton<GameMgr>.Instance.TankUI.FoodLab.GetSubject( GameMgr.FOOD_LAB_ID_FOR_NUTRITIOUS_VALUE ) ;
 		int level = subject.Level ;
 		
 		foodFactoryUI.Sprite = SYVIRIO.Singleton<GameMgr>.Instance.TankUI.FoodSprites[level] ;
