@@ -84,7 +84,7 @@ public class EggFishItemBox : ItemBox
                     itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateBreederFameItemBox(transform.localPosition, Random.Range(RefFishSpawner.baseScore * 5, RefFishSpawner.baseScore * 50), false);
                     break;
                 case 2:
-                    itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateHeartItemBox(transform.localPosition, Random.Range((int)(RefFishSpawner.baseScore * RefFishSpawner.baseScore * 10), (int)(RefFishSpawner.baseScore * RefFishSpawner.baseScore * 50)), false);
+                    itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateHeartItemBox(transform.localPosition, Random.Range(RefFishSpawner.baseScore * RefFishSpawner.baseScore * 10, RefFishSpawner.baseScore * RefFishSpawner.baseScore * 50), false);
                     break;
             }
             itemBox.CanRandomPos = true;
@@ -127,25 +127,25 @@ public class EggFishItemBox : ItemBox
         var genRatio = fishUI.Fish.m_generation / 255.0f;
         fishUI.Fish.m_maxSize = Mathf.Lerp(tempMaxSize,Mathf.Lerp(minMxSize,maxMxSize,genRatio),Random.Range(0.0f,1.0f));
 
-        if (FatherFishDNA == (char)17 && MotherFishDNA == (char)17)
+        if (FatherFishDNA == 17 && MotherFishDNA == 17)
         {
             fishUI.Fish.m_dna = FatherFishDNA;
         }
-        else if (FatherFishDNA == (char)0 && MotherFishDNA == (char)0)
+        else if (FatherFishDNA == 0 && MotherFishDNA == 0)
         {
             fishUI.Fish.m_dna = FatherFishDNA;
         }
-        else if ((FatherFishDNA == (char)17 && MotherFishDNA == (char)16) || (FatherFishDNA == (char)16 && MotherFishDNA == (char)17))
+        else if ((FatherFishDNA == 17 && MotherFishDNA == 16) || (FatherFishDNA == 16 && MotherFishDNA == 17))
         {
             if (Random.Range(0, 2) == 0)
                 fishUI.Fish.m_dna = 17;
         }
-        else if ((FatherFishDNA == (char)16 && MotherFishDNA == (char)0) || (FatherFishDNA == (char)0 && MotherFishDNA == (char)16))
+        else if ((FatherFishDNA == 16 && MotherFishDNA == 0) || (FatherFishDNA == 0 && MotherFishDNA == 16))
         {
             if (Random.Range(0, 2) == 0)
                 fishUI.Fish.m_dna = 0;
         }
-        else if (FatherFishDNA == (char)16 && MotherFishDNA == (char)16)
+        else if (FatherFishDNA == 16 && MotherFishDNA == 16)
         {
             int randomValue = Random.Range(0, 3);
             if (randomValue == 0)

@@ -9,12 +9,12 @@ public class FishAdultAchievementContentsUI : AchievementContentsUI<FishAdultAch
         base.SetAchievement(achievement);
         m_guageBar.Value = achievement.XP;
         m_guageBar.MaxValue = achievement.GetMaxXP();
-        m_SRewardText.text = string.Format(Singleton<GameMgr>.Instance.MultiLang.GetString(m_rewardTextIdx), SYVIRIO.BigInteger.WithNumericUnit((SYVIRIO.BigInteger)achievement.MaxAdult));
+        m_SRewardText.text = string.Format(Singleton<GameMgr>.Instance.MultiLang.GetString(m_rewardTextIdx), SYVIRIO.BigInteger.WithNumericUnit(achievement.MaxAdult));
     }
 
     public override void DidClaim()
     {
-        m_SRewardText.text = string.Format(Singleton<GameMgr>.Instance.MultiLang.GetString(m_rewardTextIdx), SYVIRIO.BigInteger.WithNumericUnit((SYVIRIO.BigInteger)m_achievement.MaxAdult));
+        m_SRewardText.text = string.Format(Singleton<GameMgr>.Instance.MultiLang.GetString(m_rewardTextIdx), SYVIRIO.BigInteger.WithNumericUnit(m_achievement.MaxAdult));
         base.DidClaim();
     }
 }

@@ -206,7 +206,7 @@ public class FishUI : MonoBehaviour
                     Vector2 dir = (goal - Fish.m_pos).normalized;
                     float speed = m_foodFollowingSpeed * Time.deltaTime * (aimToFishMate ? 2 : 1);
                     float mouthLength = MouthPos + FishMate.MouthPos;
-                    Vector2 mouth = (Vector2)new Vector3((dir.x >= 0f) ? mouthLength : -mouthLength, 0);
+                    Vector2 mouth = new Vector2((dir.x >= 0f) ? mouthLength : -mouthLength, 0);
                     Fish.m_pos = Vector2.MoveTowards(Fish.m_pos + mouth, goal, speed) - mouth;
                     //--目先に動くものに従おうとする
                     Fish.m_pos = new Vector2(Fish.m_pos.x, Mathf.Min(Fish.m_pos.y, Singleton<GameMgr>.Instance.TankUI.WaterTopPosition(Fish.m_pos.x)));
@@ -258,7 +258,7 @@ public class FishUI : MonoBehaviour
                     Vector2 dir = (goal - Fish.m_pos).normalized;
                     float speed = m_foodFollowingSpeed * Time.deltaTime * (aimToFood ? 2 : 1);
                     float mouthLength = MouthPos * Mathf.Lerp(0.7f, 1f, Age);
-                    Vector2 mouth = (Vector2)new Vector3((dir.x >= 0f) ? mouthLength : -mouthLength, 0);
+                    Vector2 mouth = new Vector2((dir.x >= 0f) ? mouthLength : -mouthLength, 0);
                     Fish.m_pos = Vector2.MoveTowards(Fish.m_pos + mouth, goal, speed) - mouth;
                     //--目先に動くものに従おうとする
                     Fish.m_pos = new Vector2(Fish.m_pos.x, Mathf.Min(Fish.m_pos.y, Singleton<GameMgr>.Instance.TankUI.WaterTopPosition(Fish.m_pos.x)));
@@ -298,7 +298,6 @@ public class FishUI : MonoBehaviour
                     }
                     if (runawayLength > 0f)
                     {
-                        var snid = runawayLength * Time.deltaTime;
                         runawayElapsed += Time.deltaTime * 2f;
                         Fish.m_pos = Vector2.Lerp(Fish.m_pos, runawayGoal, runawayElapsed);
                         Fish.m_pos = new Vector2(Fish.m_pos.x, Mathf.Min(Fish.m_pos.y, Singleton<GameMgr>.Instance.TankUI.WaterTopPosition(Fish.m_pos.x)));
@@ -322,7 +321,6 @@ public class FishUI : MonoBehaviour
                     runawayLength = m_runawaySpeed * Random.Range(4f, 8f) - Vector2.Distance(m_runAwayPos, Fish.m_pos);
                     runawayDir = (m_runAwayPos - Fish.m_pos).normalized;
                     runawayGoal = Fish.m_pos + runawayDir * runawayLength;
-                    var snid = runawayLength * Time.deltaTime;
                     Fish.m_pos = Vector2.Lerp(Fish.m_pos, runawayGoal, Time.deltaTime * (FishState == GameMgr.FishState.Nothing ? 1f : 0.5f));
                     Fish.m_pos = new Vector2(Fish.m_pos.x, Mathf.Min(Fish.m_pos.y, Singleton<GameMgr>.Instance.TankUI.WaterTopPosition(Fish.m_pos.x)));
                     m_boid.location = Fish.m_pos;
@@ -545,7 +543,7 @@ public class FishUI : MonoBehaviour
         {
             addXP *= 2;
         }
-        ItemBox heart = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateHeartItemBox(transform.localPosition, (BigInteger)addXP, true);
+        ItemBox heart = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateHeartItemBox(transform.localPosition, addXP, true);
         Singleton<GameMgr>.Instance.TankUI.FxFishEatBubbles(gameObject, mouthPos);
     }
 
@@ -799,7 +797,7 @@ public class FishUI : MonoBehaviour
     {
         get
         {
-            return (int)(Fish.m_level * ((BaseScore * BaseScore) + 3));
+            return Fish.m_level * ((BaseScore * BaseScore) + 3);
         }
     }
 

@@ -32,7 +32,7 @@ public class FoodLabSubject : LabSubject {
 	}
 
 	public override BigInteger UpgradeCoin() {
-		 return (BigInteger)(RefFoodLab.coin + RefFoodLab.coin * RefFoodLab.coinPer * (XP + Level * GetMaxXP()));
+		 return RefFoodLab.coin + RefFoodLab.coin * RefFoodLab.coinPer * (XP + Level * GetMaxXP());
 	}
 
 	public override bool CanUpgarde() {

@@ -49,7 +49,6 @@ public class FoodLabSubjectContentsUI : LabSubjectContentsUI<FoodLabSubject> {
 	}
 
 	protected override void Upgrade() {
-		BigInteger needCoin = m_labSubject.UpgradeCoin();
 		if (GameMgr.Instance.TankUI.Gold < m_labSubject.UpgradeCoin()) return;
 
 		GameMgr.Instance.TankUI.Gold -= m_labSubject.UpgradeCoin();

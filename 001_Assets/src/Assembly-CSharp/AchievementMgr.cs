@@ -39,7 +39,7 @@ public class AchievementMgr<T> where T : Achievement, new() {
 		
 		new Parameter(
 			FirebaseAnalytics.ParameterItemName, 
-			 ((object)subject.GetType()).ToString() + refSpawnerId + ":" + subject.XP)
+			 subject.GetType().ToString() + refSpawnerId + ":" + subject.XP)
 		
 		);
 	}

@@ -28,7 +28,7 @@ public class AdultFishItemBox : ItemBox
 	{
 		Singleton<GameMgr>.Instance.TankUI.RunHeartFx();	// 하트 습득 FX
         Singleton<GameMgr>.Instance.TankUI.FishAdultAchievementMgr.IncSubjectXP(RefFishSpawner.id, 1);			
-        Singleton<GameMgr>.Instance.TankUI.IncHeartXP((BigInteger)(RefFishSpawner.baseScore * RefFishSpawner.baseScore * 10), false);
+        Singleton<GameMgr>.Instance.TankUI.IncHeartXP(RefFishSpawner.baseScore * RefFishSpawner.baseScore * 10, false);
 
 		//  성장가능 개체 수 갱신을 위해
 		if (Singleton<GameMgr>.Instance.TankUI.FishAdultAchievementMgr.GetSubjectTotalXP(RefFishSpawner.id) == 1)

@@ -49,7 +49,7 @@ public class AdultGiftADRewardUI : MonoBehaviour {
 		{
 			// 하트
 			case GameMgr.ItemBoxType.Heart:
-				m_itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateHeartItemBox(Vector2.zero, (BigInteger)m_itemBoxValue, true);
+				m_itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateHeartItemBox(Vector2.zero, m_itemBoxValue, true);
 				break;
 			// 코인
 			case GameMgr.ItemBoxType.Gold:

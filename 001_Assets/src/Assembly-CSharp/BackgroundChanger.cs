@@ -82,8 +82,8 @@ public class BackgroundChanger : MonoBehaviour
 
     float diff(Image m_image, Image m_image1)
     {
-        Texture2D tex1 = m_image.sprite.texture as Texture2D;
-        Texture2D tex2 = m_image1.sprite.texture as Texture2D;
+        Texture2D tex1 = m_image.sprite.texture;
+        Texture2D tex2 = m_image1.sprite.texture;
 
         Color[] pixels = tex1.GetPixels();
         Color[] pixels2 = tex2.GetPixels();
@@ -95,7 +95,7 @@ public class BackgroundChanger : MonoBehaviour
                 count++;
         }
 
-        return (float)((float)count / (float)pixels.Length);
+        return (float)count / (float)pixels.Length;
     }
 
     public List<Desc> PreProcess(Image m_image, Image m_image1)
@@ -103,13 +103,13 @@ public class BackgroundChanger : MonoBehaviour
         CanFinish = false;
         List<Desc> descs = new List<Desc>();
 
-        Texture2D tex1 = m_image.sprite.texture as Texture2D;
-        Texture2D tex2 = m_image1.sprite.texture as Texture2D;
+        Texture2D tex1 = m_image.sprite.texture;
+        Texture2D tex2 = m_image1.sprite.texture;
 
         RectTransform trBase = GetComponent<RectTransform>();
         RectTransform tr1 = m_image.GetComponent<RectTransform>();
         // 픽셀 하나의 크기
-        Vector2 pixelSize = new Vector3(tr1.rect.width / tex1.width, tr1.rect.height / tex1.height);
+        Vector2 pixelSize = new Vector2(tr1.rect.width / tex1.width, tr1.rect.height / tex1.height);
 
         // 캔버스 4 정점
         Vector2[] scrSpaces = RectTransformToScreenSpace(tr1);

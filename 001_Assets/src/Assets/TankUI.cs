@@ -386,7 +386,7 @@ public class TankUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBe
 
     private FishUI LoadFish(Fish fish)
     {
-        GameObject gameObject = Instantiate(m_fishPrefab) as GameObject;
+        GameObject gameObject = Instantiate(m_fishPrefab);
         gameObject.transform.SetParent(m_fishesRoot.transform);
         gameObject.transform.localPosition = fish.m_pos;
         gameObject.transform.localScale = Vector3.one;
@@ -426,7 +426,7 @@ public class TankUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBe
     private PlantUI LoadPlant(Plant plant)
     {
         Vector3 pos = Vector3.zero;   //  캔버스 중심
-        GameObject plantObj = Instantiate(m_plantPrefab) as GameObject;
+        GameObject plantObj = Instantiate(m_plantPrefab);
         plantObj.transform.SetParent(m_plantRoot.transform);
         plantObj.transform.position = pos;
         plantObj.transform.localScale = m_plantPrefab.transform.localScale;
@@ -449,7 +449,7 @@ public class TankUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBe
     }
     private SnailUI LoadSnail(Snail snail)
     {
-        GameObject gameObject = Instantiate(m_snailPrefab) as GameObject;
+        GameObject gameObject = Instantiate(m_snailPrefab);
         gameObject.transform.SetParent(m_snailsRoot.transform);
         gameObject.transform.localPosition = snail.m_pos;
         gameObject.transform.localScale = Vector3.one;
@@ -472,7 +472,7 @@ public class TankUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBe
     }
     private CrabUI LoadCrab(Crab crab)
     {
-        GameObject gameObject = Instantiate(m_crabPrefab) as GameObject;
+        GameObject gameObject = Instantiate(m_crabPrefab);
         gameObject.transform.SetParent(m_crabsRoot.transform);
         gameObject.transform.localPosition = crab.m_pos;
         gameObject.transform.localScale = Vector3.one;
@@ -529,7 +529,7 @@ public class TankUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBe
     // 수조 추가에 필요한 coin
     public int CoinToAddTank { get { return Home.Tanks.Count * GameMgr.ADD_TANK_COIN; } }
     // 수조 추가 가능
-    public bool CanAddTank { get { return (BigInteger)CoinToAddTank < Gold && this.Home.Tanks.Count < GameMgr.TANK_LIMIT_MAX; }  } 
+    public bool CanAddTank { get { return CoinToAddTank < Gold && this.Home.Tanks.Count < GameMgr.TANK_LIMIT_MAX; }  } 
     // 물고기 레벨업하기 위한 양식 포인트
     public BigInteger HeartToLevelUpTank(Tank tank)
     {

@@ -34,7 +34,7 @@ public class GachaMachineRewardUI : MonoBehaviour {
 
 	public void SetADReward(Sprite sprite, int value) {
 		m_image.sprite = sprite;
-		m_descText.text = string.Format("x{0}", BigInteger.WithNumericUnit((BigInteger)value));
+		m_descText.text = string.Format("x{0}", BigInteger.WithNumericUnit(value));
 		gameObject.SetActive(true);
 	}
 }

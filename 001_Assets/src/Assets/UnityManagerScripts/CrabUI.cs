@@ -103,7 +103,7 @@ public class CrabUI : MonoBehaviour
                         break;
 
                     case 3:
-                        itemBox = SYVIRIO.Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateHeartItemBox(new Vector2(transform.localPosition.x, transform.localPosition.y), (SYVIRIO.BigInteger)Random.Range(100, 1000), false);
+                        itemBox = SYVIRIO.Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateHeartItemBox(new Vector2(transform.localPosition.x, transform.localPosition.y), Random.Range(100, 1000), false);
                         break;
                 }
 

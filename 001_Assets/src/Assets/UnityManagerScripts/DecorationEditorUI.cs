@@ -38,7 +38,7 @@ public class DecorationEditorUI : MonoBehaviour
         int i = 0;
         foreach (var it in Singleton<GameMgr>.Instance.TankUI.Plants)
         {    
-            var go = GameObject.Instantiate(m_prefabDecorationProfileUI) as GameObject;
+            var go = GameObject.Instantiate(m_prefabDecorationProfileUI);
             DecorationProfileUI decorationProfileUI = go.GetComponent<DecorationProfileUI>();
             decorationProfileUI.ShowInfo(it);            
             m_scrollGearContetents.Add(go);

@@ -123,7 +123,7 @@ public class FishSelectorUI : MonoBehaviour
         });
 
         foreach (FishUI fish in fishs) {
-            GameObject go = (GameObject)Instantiate(m_prefabFishProfileUI);
+            GameObject go = Instantiate(m_prefabFishProfileUI);
             FishProfileUI fishProfileUI = go.GetComponentInChildren<FishProfileUI>();
             fishProfileUI.ShowInfo(fish);
             m_scrollContents.Add(go);

@@ -51,8 +51,8 @@ public class TankInfoUI : MonoBehaviour
     void Awake()
     {
         m_selectText.text = GameMgr.Instance.MultiLang.GetString( m_selectText.text );
-        ((Text)m_addTankButton.transform.Find( "NameText" ).GetComponent<Text>()).text = GameMgr.Instance.MultiLang.GetString( ((Text)m_addTankButton.transform.Find( "NameText" ).GetComponent<Text>()).text );
-        ((Text)m_levelupTankButton.transform.Find( "NameText" ).GetComponent<Text>()).text = GameMgr.Instance.MultiLang.GetString( ((Text)m_levelupTankButton.transform.Find( "NameText" ).GetComponent<Text>()).text );
+        m_addTankButton.transform.Find( "NameText" ).GetComponent<Text>().text = GameMgr.Instance.MultiLang.GetString( m_addTankButton.transform.Find( "NameText" ).GetComponent<Text>().text );
+        m_levelupTankButton.transform.Find( "NameText" ).GetComponent<Text>().text = GameMgr.Instance.MultiLang.GetString( m_levelupTankButton.transform.Find( "NameText" ).GetComponent<Text>().text );
     }
     
     void OnEnable()

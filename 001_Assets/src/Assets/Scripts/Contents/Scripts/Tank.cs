@@ -51,7 +51,7 @@ public class Tank
 	{
 		Fish fish = new Fish() ;
 		fish.m_refFishSpawnerId = refFishSpawner.id ;
-		fish.m_gender = (GameMgr.Gender)( m_fishes.Count % 2 == 0 ? 0 : 1 ) ;
+		fish.m_gender = ( m_fishes.Count % 2 == 0 ? GameMgr.Gender.Male : GameMgr.Gender.Female ) ;
 
 		m_fishes.Add( fish ) ;
 		

@@ -49,7 +49,7 @@ public class HowToBuyFishUI : MonoBehaviour
     IEnumerator CoCheckBuy()
     {
         m_gachaTabCloseButton.interactable = false;
-        var arrowObj = Instantiate(m_arrowPrefab) as GameObject;
+        var arrowObj = Instantiate(m_arrowPrefab);
         arrowObj.transform.SetParent(m_gachaTab.transform.Find("Button").transform);
         arrowObj.transform.localPosition = new Vector3(0, 50, 0);
         arrowObj.transform.localScale = Vector3.one;
@@ -86,7 +86,7 @@ public class HowToBuyFishUI : MonoBehaviour
     IEnumerator CoCheck()
     {
         m_gachaTabCloseButton.interactable = true;
-        var arrowObj = Instantiate(m_arrowPrefab) as GameObject;
+        var arrowObj = Instantiate(m_arrowPrefab);
         arrowObj.transform.SetParent(m_gachaTabCloseButton.transform);
         arrowObj.transform.localPosition = new Vector3(0, 50, 0);
         arrowObj.transform.localScale = Vector3.one;

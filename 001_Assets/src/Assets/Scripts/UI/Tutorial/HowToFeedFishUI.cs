@@ -54,7 +54,7 @@ public class HowToFeedFishUI : MonoBehaviour
 
     IEnumerator CoCheckEat()
     {
-        var arrowObj = Instantiate(m_arrowPrefab) as GameObject;
+        var arrowObj = Instantiate(m_arrowPrefab);
         arrowObj.transform.SetParent(m_foodTab.transform.Find("Button").transform);
         arrowObj.transform.localPosition = new Vector3(0, 50, 0);
         arrowObj.transform.localScale = Vector3.one;
@@ -75,7 +75,7 @@ public class HowToFeedFishUI : MonoBehaviour
 
     IEnumerator CoFinger(System.Func<bool> checkFunc)
     {
-        var fingerObj = Instantiate(m_fingerPrefab) as GameObject;
+        var fingerObj = Instantiate(m_fingerPrefab);
         fingerObj.transform.SetParent(GameMgr.Instance.TankUI.transform);
         fingerObj.transform.localScale = Vector3.one;
         var isRun = true;
@@ -96,7 +96,7 @@ public class HowToFeedFishUI : MonoBehaviour
     IEnumerator CoCheckAge()
     {
         m_foodFactoryTab.gameObject.SetActive(true);
-        var arrowObj = Instantiate(m_arrowPrefab) as GameObject;
+        var arrowObj = Instantiate(m_arrowPrefab);
         arrowObj.transform.SetParent(m_foodFactoryTab.transform.Find("Button").transform);
         arrowObj.transform.localPosition = new Vector3(0, 50, 0);
         arrowObj.transform.localScale = Vector3.one;

@@ -63,7 +63,7 @@ public class HowToSeeAdultFishInfoUI : MonoBehaviour
             break;
         }
 
-        var arrowObj = Instantiate(m_arrowPrefab) as GameObject;
+        var arrowObj = Instantiate(m_arrowPrefab);
         arrowObj.transform.SetParent(m_voidTab.transform.Find("Button").transform);
         arrowObj.transform.localPosition = new Vector3(0, 50, 0);
         arrowObj.transform.localScale = Vector3.one;

@@ -56,7 +56,7 @@ public class HowToSeeFishInfoUI : MonoBehaviour
 
     IEnumerator CoCheckFishInfoUI()
     {
-        var arrowObj = Instantiate(m_arrowPrefab) as GameObject;
+        var arrowObj = Instantiate(m_arrowPrefab);
         arrowObj.transform.SetParent(m_voidTab.transform.Find("Button").transform);
         arrowObj.transform.localPosition = Vector3.zero;
         arrowObj.transform.localScale = Vector3.one;
@@ -74,7 +74,7 @@ public class HowToSeeFishInfoUI : MonoBehaviour
         for (int i = 0; i < fishes.Length; i++)
         {
             var item = fishes[i];
-            var fingerObj = Instantiate(m_fingerPrefab) as GameObject;
+            var fingerObj = Instantiate(m_fingerPrefab);
             fingerObj.transform.SetParent(item.transform);
             fingerObj.transform.localScale = Vector3.one * 0.5f;
             fingerObj.transform.localPosition = new Vector2(0, -30f);

@@ -38,7 +38,7 @@ public class HowToUseFishLabUI : MonoBehaviour
 
         m_speechBox.StartSpeech(GameMgr.Instance.MultiLang.GetStrings(m_texts));
 
-        var arrowObj = Instantiate(m_arrowPrefab) as GameObject;
+        var arrowObj = Instantiate(m_arrowPrefab);
         arrowObj.transform.SetParent(m_labTab.transform.Find("Button").transform);
         arrowObj.transform.localPosition = new Vector3(0, 50, 0);
         arrowObj.transform.localScale = Vector3.one;

@@ -39,7 +39,7 @@ public class FactoryFoodTabContents : SYVIRIO.TabContents, UnityEngine.EventSyst
 
 	FoodFactoryUI createFoodFactoryUI()
 	{
-		GameObject obj = GameObject.Instantiate(m_prefab) as GameObject;
+		GameObject obj = GameObject.Instantiate(m_prefab);
 		obj.transform.SetParent( SYVIRIO.Singleton<GameMgr>.Instance.TankUI.transform ) ;
 		obj.transform.localPosition = m_cookAnimation.transform.localPosition;
 		obj.transform.localScale = Vector3.one ;
@@ -186,7 +186,7 @@ public class FactoryFoodTabContents : SYVIRIO.TabContents, UnityEngine.EventSyst
 
 	System.Collections.IEnumerator CoMoveFingerFx(Vector3 start, Vector3 goal)
 	{
-		GameObject obj = GameObject.Instantiate(m_prefabFingerFx) as GameObject;
+		GameObject obj = GameObject.Instantiate(m_prefabFingerFx);
 
 		obj.transform.SetParent( SYVIRIO.Singleton<GameMgr>.Instance.TankUI.transform ) ;
 		obj.transform.localPosition = start;

@@ -184,7 +184,7 @@ public class GachaMachineUI : MonoBehaviour
                 itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateFoodItemBox(Vector2.zero, reward, true);
                 break;
             case GachaCapsule.Type.Heart:
-                itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateHeartItemBox(Vector2.zero, (BigInteger)reward, true);
+                itemBox = Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateHeartItemBox(Vector2.zero, reward, true);
                 break;
         }
 
