@@ -215,7 +215,7 @@ public class FishLifeJobTests
 	{
 		TankUI tank = LoadGame(1, home => {
 			home.FishLab.LabSubjects[1] = new FishHeartLabSubject { RefSpawnerId = 1, XP = 5 };
-			home.FishAdultAchievementMgr.LabSubjects[1] = new FishAdultAchievement { RefSpawnerId = 1, TotalCompletedCount = 2 };
+			home.FishAdultAchievementMgr.Subjects[1] = new FishAdultAchievement { RefSpawnerId = 1, TotalCompletedCount = 2 };
 		});
 		int before = Int(tank.HeartXP);
 		Program.Wait(10);

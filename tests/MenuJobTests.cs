@@ -108,7 +108,7 @@ public class MenuJobTests
 		Program.Wait(1);
 		Program.Run("click FishAdultAchievementContentsUI.OnClickClaim");
 		Assert.Equal(1000 + 5, tank.BreederFame);
-		Assert.Equal(1, tank.FishAdultAchievementMgr.LabSubjects[1].TotalCompletedCount);
+		Assert.Equal(1, tank.FishAdultAchievementMgr.Subjects[1].TotalCompletedCount);
 	}
 
 	[Fact]

@@ -71,8 +71,8 @@ public class EggFishItemBox : ItemBox
 
     IEnumerator CoSpawnReward()
     {
-        var millionCount = Random.Range(5, 15);
-        for(int i=0;i<millionCount;i++)
+        var boxCount = Random.Range(5, 15);
+        for(int i=0;i<boxCount;i++)
         {
             ItemBox itemBox = null;
             switch (Random.Range(0, 3))

@@ -883,18 +883,18 @@ public class FishUI : MonoBehaviour
     IEnumerator CoCleanFishSick()
     {
         // -- Burning --
-        _2dxFX_BurningFX m_burningFx = m_spriteRenderer.gameObject.AddComponent<_2dxFX_BurningFX>();
+        _2dxFX_BurningFX burningFx = m_spriteRenderer.gameObject.AddComponent<_2dxFX_BurningFX>();
         float elapsed = 0f;
         while (elapsed < 1f)
         {
             elapsed += Time.deltaTime;
-            m_burningFx.Colors = Mathf.Lerp(4f, 0.5f, elapsed);
+            burningFx.Colors = Mathf.Lerp(4f, 0.5f, elapsed);
             yield return null;
         }
 
         Singleton<GameMgr>.Instance.TankUI.FxFishHealing(gameObject);
         Singleton<GameMgr>.Instance.TankUI.ItemBoxSpawner.CreateFoodItemBox(transform.localPosition, 5, false);
-        Destroy(m_burningFx);
+        Destroy(burningFx);
     }
 
     public void StartHealingFishSickFx()

@@ -12,7 +12,7 @@ public class AchievementMgr<T> where T : Achievement, new() {
 
     /// [UI]서브젝트 목록
     [JsonIgnore]
-	public Dictionary<int, T>      LabSubjects						{ get { return m_subjects; } }
+	public Dictionary<int, T>      Subjects						{ get { return m_subjects; } }
 
     /// 캐릭터 정보를 얻는다
     protected T GetSubject(int refSpawnerId)
@@ -80,7 +80,7 @@ public class AchievementMgr<T> where T : Achievement, new() {
     /// </summary>
     public bool HasDone()
     {
-        foreach (var entry in this.LabSubjects)
+        foreach (var entry in this.Subjects)
         {
             if (entry.Value.IsDone)
                 return true;

@@ -25,7 +25,7 @@ public class BackgroundChanger : MonoBehaviour
         }
     };
 
-    IEnumerator CoEffect2(GameObject obj, Vector2 dest, Action onFinish)
+    IEnumerator CoMoveDot(GameObject obj, Vector2 dest, Action onFinish)
     {
         float elapsed = 0f;
         while(elapsed < 1f)
@@ -37,7 +37,7 @@ public class BackgroundChanger : MonoBehaviour
         onFinish();
     }
     
-    IEnumerator CoEffect1(Image m_image, Image m_image1, List<Desc> descs)
+    IEnumerator CoChange(Image prevImage, Image nextImage, List<Desc> descs)
     {
         List<GameObject> objs = new List<GameObject>();
         var finishCount = 0;
@@ -53,7 +53,7 @@ public class BackgroundChanger : MonoBehaviour
 
             objs.Add(obj);
 
-            StartCoroutine(CoEffect2(obj, new Vector2(entry.pos.x + sizeDelta.x / 2, entry.pos.y + sizeDelta.y / 2), () => {
+            StartCoroutine(CoMoveDot(obj, new Vector2(entry.pos.x + sizeDelta.x / 2, entry.pos.y + sizeDelta.y / 2), () => {
                 finishCount++;
             }));
             yield return null;
@@ -80,10 +80,10 @@ public class BackgroundChanger : MonoBehaviour
         }
     }
 
-    float diff(Image m_image, Image m_image1)
+    float diff(Image prevImage, Image nextImage)
     {
-        Texture2D tex1 = m_image.sprite.texture;
-        Texture2D tex2 = m_image1.sprite.texture;
+        Texture2D tex1 = prevImage.sprite.texture;
+        Texture2D tex2 = nextImage.sprite.texture;
 
         Color[] pixels = tex1.GetPixels();
         Color[] pixels2 = tex2.GetPixels();
@@ -98,16 +98,16 @@ public class BackgroundChanger : MonoBehaviour
         return (float)count / (float)pixels.Length;
     }
 
-    public List<Desc> PreProcess(Image m_image, Image m_image1)
+    public List<Desc> PreProcess(Image prevImage, Image nextImage)
     {
         CanFinish = false;
         List<Desc> descs = new List<Desc>();
 
-        Texture2D tex1 = m_image.sprite.texture;
-        Texture2D tex2 = m_image1.sprite.texture;
+        Texture2D tex1 = prevImage.sprite.texture;
+        Texture2D tex2 = nextImage.sprite.texture;
 
         RectTransform trBase = GetComponent<RectTransform>();
-        RectTransform tr1 = m_image.GetComponent<RectTransform>();
+        RectTransform tr1 = prevImage.GetComponent<RectTransform>();
         // 픽셀 하나의 크기
         Vector2 pixelSize = new Vector2(tr1.rect.width / tex1.width, tr1.rect.height / tex1.height);
 
@@ -121,7 +121,7 @@ public class BackgroundChanger : MonoBehaviour
         Color[] pixels2 = tex2.GetPixels();
 
         // 도트 크기
-        int dotPixelSize = (int)Mathf.Lerp(m_dotSizeMin, m_dotSizeMax, diff(m_image, m_image1));
+        int dotPixelSize = (int)Mathf.Lerp(m_dotSizeMin, m_dotSizeMax, diff(prevImage, nextImage));
 
         for (int y = 0; y < tex1.height; y += dotPixelSize)
         {
@@ -170,9 +170,9 @@ public class BackgroundChanger : MonoBehaviour
         return descs;
     }
     
-    public void StartChange(Image m_image, Image m_image1, List<Desc> descs)
+    public void StartChange(Image prevImage, Image nextImage, List<Desc> descs)
     {
-        StartCoroutine(CoEffect1(m_image, m_image1, descs));
+        StartCoroutine(CoChange(prevImage, nextImage, descs));
     }
 
     public static Vector2[] RectTransformToScreenSpace(RectTransform transform)

@@ -59,7 +59,7 @@ public class HeartGenSystem
 	private static BigInteger GetXP<T>(AchievementMgr<T> achievementMgr) where T : Achievement, new()
 	{
 		BigInteger xp = 0;
-		foreach (T achievement in achievementMgr.LabSubjects.Values)
+		foreach (T achievement in achievementMgr.Subjects.Values)
 		{
 			xp += achievement.GetTotalCompletedRewardCount();
 		}

@@ -108,9 +108,9 @@ public class PlantUI : MonoBehaviour, IDragHandler, IPointerDownHandler, IPointe
             return;
         }
 
-        Vector3 newTransform;
-        RectTransformUtility.ScreenPointToWorldPointInRectangle(m_rectTransform, data.position, Camera.main, out newTransform);
-        transform.position = newTransform;
+        Vector3 worldPos;
+        RectTransformUtility.ScreenPointToWorldPointInRectangle(m_rectTransform, data.position, Camera.main, out worldPos);
+        transform.position = worldPos;
 
         Plant.m_pos = transform.localPosition;
     }

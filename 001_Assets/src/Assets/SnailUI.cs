@@ -63,7 +63,7 @@ public class SnailUI : MonoBehaviour
         Vector2 velocity = Vector2.zero;
         float speed = 1;
         float goalSpeed = 1;
-        float m_changedFlipTime = 0;
+        float changedFlipTime = 0;
         while (true)
         {
             if (GameMgr.Instance.PauseAll || Pause)
@@ -112,10 +112,10 @@ public class SnailUI : MonoBehaviour
 
                 // 각도에 따라서 monster의 방향을 뒤집습니다.
                 float angle = Mathf.Atan2(velocity.y, velocity.x) * Mathf.Rad2Deg;
-                if (Time.time - m_changedFlipTime > 0.5f)
+                if (Time.time - changedFlipTime > 0.5f)
                 {
                     m_spriteRenderer.transform.eulerAngles = GetAngle(velocity);
-                    m_changedFlipTime = Time.time;
+                    changedFlipTime = Time.time;
                 }
             }
 

@@ -3,18 +3,18 @@ using UnityEngine.UI;
 
 public class SpriteFadeInOut : FadeInOut
 {
-    SpriteRenderer m_image;
+    SpriteRenderer m_spriteRenderer;
 
     protected new void Awake()
     {
         base.Awake();
-        m_image = GetComponent<SpriteRenderer>();
+        m_spriteRenderer = GetComponent<SpriteRenderer>();
     }
 
     // Update is called once per frame
     protected new void Update()
     {
         base.Update();
-        m_image.color = ResultColor;
+        m_spriteRenderer.color = ResultColor;
     }
 }

@@ -386,11 +386,11 @@ public class TankUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBe
 
     private FishUI LoadFish(Fish fish)
     {
-        GameObject gameObject = Instantiate(m_fishPrefab);
-        gameObject.transform.SetParent(m_fishesRoot.transform);
-        gameObject.transform.localPosition = fish.m_pos;
-        gameObject.transform.localScale = Vector3.one;
-        FishUI fishUI = gameObject.GetComponent<FishUI>();
+        GameObject fishObj = Instantiate(m_fishPrefab);
+        fishObj.transform.SetParent(m_fishesRoot.transform);
+        fishObj.transform.localPosition = fish.m_pos;
+        fishObj.transform.localScale = Vector3.one;
+        FishUI fishUI = fishObj.GetComponent<FishUI>();
         fishUI.Fish = fish;
         fishUI.RefFishSpawner = Singleton<GameMgr>.Instance.RefFishSpawners.Get(fish.m_refFishSpawnerId);
         // 물고기 군무그루에 Boid 추가
@@ -437,9 +437,9 @@ public class TankUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBe
         return plantUI;
     }
     // 달팽이
-    public SnailUI CreateSnail(Vector3 pos, RefSnailSpawner refFishSpawner)
+    public SnailUI CreateSnail(Vector3 pos, RefSnailSpawner refSnailSpawner)
     {
-        SnailUI snailUI = this.LoadSnail(this.Home.CreateSnail(refFishSpawner));
+        SnailUI snailUI = this.LoadSnail(this.Home.CreateSnail(refSnailSpawner));
         FirebaseAnalytics.LogEvent(
     FirebaseAnalytics.EventSelectContent,
     new Parameter(
@@ -449,20 +449,20 @@ public class TankUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBe
     }
     private SnailUI LoadSnail(Snail snail)
     {
-        GameObject gameObject = Instantiate(m_snailPrefab);
-        gameObject.transform.SetParent(m_snailsRoot.transform);
-        gameObject.transform.localPosition = snail.m_pos;
-        gameObject.transform.localScale = Vector3.one;
-        SnailUI snailUI = gameObject.GetComponent<SnailUI>();
+        GameObject snailObj = Instantiate(m_snailPrefab);
+        snailObj.transform.SetParent(m_snailsRoot.transform);
+        snailObj.transform.localPosition = snail.m_pos;
+        snailObj.transform.localScale = Vector3.one;
+        SnailUI snailUI = snailObj.GetComponent<SnailUI>();
         snailUI.Snail = snail;
         snailUI.RefSnailSpawner = Singleton<GameMgr>.Instance.RefSnailSpawners.Get(snail.m_refSpawnerId);
         m_snails.Add(snailUI);
         return snailUI;
     }
     // 게
-    public CrabUI CreateCrab(Vector3 pos, RefCrabSpawner refFishSpawner)
+    public CrabUI CreateCrab(Vector3 pos, RefCrabSpawner refCrabSpawner)
     {
-        CrabUI crabUI = this.LoadCrab(this.Home.CreateCrab(refFishSpawner));
+        CrabUI crabUI = this.LoadCrab(this.Home.CreateCrab(refCrabSpawner));
         FirebaseAnalytics.LogEvent(
     FirebaseAnalytics.EventSelectContent,
     new Parameter(
@@ -472,11 +472,11 @@ public class TankUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBe
     }
     private CrabUI LoadCrab(Crab crab)
     {
-        GameObject gameObject = Instantiate(m_crabPrefab);
-        gameObject.transform.SetParent(m_crabsRoot.transform);
-        gameObject.transform.localPosition = crab.m_pos;
-        gameObject.transform.localScale = Vector3.one;
-        CrabUI crabUI = gameObject.GetComponent<CrabUI>();
+        GameObject crabObj = Instantiate(m_crabPrefab);
+        crabObj.transform.SetParent(m_crabsRoot.transform);
+        crabObj.transform.localPosition = crab.m_pos;
+        crabObj.transform.localScale = Vector3.one;
+        CrabUI crabUI = crabObj.GetComponent<CrabUI>();
         crabUI.Crab = crab;
         crabUI.RefCrabSpawner = Singleton<GameMgr>.Instance.RefCrabSpawners.Get(crab.m_refSpawnerId);
         m_crabs.Add(crabUI);
@@ -1130,9 +1130,9 @@ FirebaseAnalytics.ParameterItemName, "OnShowPlantInfo"));
         }
         m_crabs.Clear();
         // 게 생성
-        foreach (Crab snail in m_home.Crabs)
+        foreach (Crab crab in m_home.Crabs)
         {
-            LoadCrab(snail);
+            LoadCrab(crab);
         }
         // 수조 지정
         SetTank(home.Tanks[Home.SelectedTankId]);

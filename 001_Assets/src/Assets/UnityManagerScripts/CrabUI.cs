@@ -127,7 +127,7 @@ public class CrabUI : MonoBehaviour
         float speed = 1f;
         float goalSpeed = 1f;
 
-        float m_changedFlipTime = 0f;
+        float changedFlipTime = 0f;
 
         while (true)
         {
@@ -152,10 +152,10 @@ public class CrabUI : MonoBehaviour
                 Crab.m_pos += velocity * speed;
 
 
-                if (Time.time - m_changedFlipTime > 0.5f)
+                if (Time.time - changedFlipTime > 0.5f)
                 {
                     m_spriteRenderer.transform.eulerAngles = GetAngle(velocity);
-                    m_changedFlipTime = Time.time;
+                    changedFlipTime = Time.time;
                 }
             }
 

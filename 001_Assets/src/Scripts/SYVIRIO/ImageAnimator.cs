@@ -6,12 +6,12 @@ namespace SYVIRIO
 	[RequireComponent(typeof(Image))]
 	public class ImageAnimator : Animator 
 	{
-		private Image m_spriteRenderer;
+		private Image m_image;
 		
 		void Awake () {
 			base.Awake ();
 			
-			m_spriteRenderer = GetComponent<Image>();
+			m_image = GetComponent<Image>();
 		}
 		
 		// Update is called once per frame
@@ -22,7 +22,7 @@ namespace SYVIRIO
 				return;
 			}
 			
-			m_spriteRenderer.sprite = CurSpriteClip.CurSprite;
+			m_image.sprite = CurSpriteClip.CurSprite;
 		}
 		
 	}

@@ -182,12 +182,12 @@ public class Boid
     void Borders()
     {
         Vector2 rectSize = GameMgr.Instance.TankUI.CanvasRectSize();
-        float width = rectSize.x / -2f;
+        float widthMin = rectSize.x / -2f;
         float widthMax = rectSize.x / 2f;
-        float height = rectSize.y / -2f;
+        float heightMin = rectSize.y / -2f;
         float heightMax = GameMgr.Instance.TankUI.WaterTopPosition(location.x);
-        if (location.x < width) { velocity.x *= -1; location.x = width; }
-        if (location.y < height) { velocity.y *= -1; location.y = height; }
+        if (location.x < widthMin) { velocity.x *= -1; location.x = widthMin; }
+        if (location.y < heightMin) { velocity.y *= -1; location.y = heightMin; }
         if (location.x > widthMax) { velocity.x *= -1; location.x = widthMax; }
         if (location.y > heightMax) { velocity.y *= -1; location.y = heightMax; }
     }

@@ -112,7 +112,7 @@ public class BreederInfoUI : MonoBehaviour
         System.Collections.Generic.List<FishBigSizeAchievement> undoneFishBigSize = new System.Collections.Generic.List<FishBigSizeAchievement>();
         System.Collections.Generic.List<FishBigSizeAchievement> doneFishBigSize = new System.Collections.Generic.List<FishBigSizeAchievement>();
 
-        foreach (System.Collections.Generic.KeyValuePair<int, FishBigSizeAchievement> entry in GameMgr.Instance.TankUI.FishBigSizeAchievementMgr.LabSubjects)
+        foreach (System.Collections.Generic.KeyValuePair<int, FishBigSizeAchievement> entry in GameMgr.Instance.TankUI.FishBigSizeAchievementMgr.Subjects)
         {
             if (entry.Value.IsDone)
                 doneFishBigSize.Add(entry.Value);
@@ -132,7 +132,7 @@ public class BreederInfoUI : MonoBehaviour
         System.Collections.Generic.List<FishAdultAchievement> undoneFishAdult = new System.Collections.Generic.List<FishAdultAchievement>();
         System.Collections.Generic.List<FishAdultAchievement> doneFishAdult = new System.Collections.Generic.List<FishAdultAchievement>();
 
-        foreach (System.Collections.Generic.KeyValuePair<int, FishAdultAchievement> entry in GameMgr.Instance.TankUI.FishAdultAchievementMgr.LabSubjects)
+        foreach (System.Collections.Generic.KeyValuePair<int, FishAdultAchievement> entry in GameMgr.Instance.TankUI.FishAdultAchievementMgr.Subjects)
         {
             if (entry.Value.IsDone)
                 doneFishAdult.Add(entry.Value);
@@ -160,9 +160,9 @@ public class BreederInfoUI : MonoBehaviour
 
     void AddSubject<S, T>(SYVIRIO.ScrollContents scroll, GameObject prefab, T subject) where S : AchievementContentsUI<T> where T : Achievement
     {
-        GameObject a = Instantiate(prefab);
-        a.GetComponent<S>().SetAchievement(subject);
-        scroll.Add(a);
+        GameObject go = Instantiate(prefab);
+        go.GetComponent<S>().SetAchievement(subject);
+        scroll.Add(go);
     }
     public void OnCloseClick()
     {

@@ -150,16 +150,16 @@ namespace ThirdParty {
                     yield break;
                 }
 
-                var gameData = JsonConvert.DeserializeObject<FenvoVoGetSubscribedProducts>(Encoding.Default.GetString(w.downloadHandler.data));
+                var subscribedProducts = JsonConvert.DeserializeObject<FenvoVoGetSubscribedProducts>(Encoding.Default.GetString(w.downloadHandler.data));
 
-                if (gameData.ReturnValue != 0)
+                if (subscribedProducts.ReturnValue != 0)
                 {
                     callback.Invoke(null);
                     yield break;
                 }
 
                 Dictionary<string, FenvoVoGetSubscribedProducts.ProductInv> dic = new Dictionary<string, FenvoVoGetSubscribedProducts.ProductInv>();
-                foreach (var item in gameData.Products)
+                foreach (var item in subscribedProducts.Products)
                 {
                     dic.Add(item.ProductCode, item);
                 }

@@ -103,8 +103,8 @@ public class FishInfoUI : MonoBehaviour
                     }
                 });
 
-                foreach (FishUI item2 in item.Value) {
-                    m_fishes.Add(item2);
+                foreach (FishUI fish in item.Value) {
+                    m_fishes.Add(fish);
                 }
             }
 

@@ -29,25 +29,25 @@ public class Lab<T> where T : LabSubject, new()
         }
     }
 
-    public T GetSubject(int refFishSpawnerId)
+    public T GetSubject(int refSpawnerId)
     {
         T subject = null;
-        m_subjects.TryGetValue(refFishSpawnerId, out subject);
+        m_subjects.TryGetValue(refSpawnerId, out subject);
         if (subject == null)
         {
-            m_completedSubjects.TryGetValue(refFishSpawnerId, out subject);
+            m_completedSubjects.TryGetValue(refSpawnerId, out subject);
         }
 
         return subject;
     }
 
-    public void IncSubjectXP(int refFishSpawnerId, int xp)
+    public void IncSubjectXP(int refSpawnerId, int xp)
     {
-        T subject = GetSubject(refFishSpawnerId);
+        T subject = GetSubject(refSpawnerId);
 
         if (subject == null)
         {
-            subject = AddSubject(refFishSpawnerId);
+            subject = AddSubject(refSpawnerId);
         }
 
         subject.XP += xp;
@@ -65,7 +65,7 @@ public class Lab<T> where T : LabSubject, new()
         AddToCompletedListWhenSubjectCompleted(subject);
 
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSelectContent,
-            new Parameter(FirebaseAnalytics.ParameterItemName, subject.GetType().ToString() + refFishSpawnerId + ":" + subject.XP));
+            new Parameter(FirebaseAnalytics.ParameterItemName, subject.GetType().ToString() + refSpawnerId + ":" + subject.XP));
     }
 
     private void AddToCompletedListWhenSubjectCompleted(T subject)
@@ -83,9 +83,9 @@ public class Lab<T> where T : LabSubject, new()
         }
     }
 
-    public int GetSubjectTotalXP(int refFishSpawnerId)
+    public int GetSubjectTotalXP(int refSpawnerId)
     {
-        T subject = GetSubject(refFishSpawnerId);
+        T subject = GetSubject(refSpawnerId);
         if (subject != null)
         {
             return subject.XP + subject.Level * subject.GetMaxXP();
@@ -94,9 +94,9 @@ public class Lab<T> where T : LabSubject, new()
         return 0;
     }
 
-    public float GetSubjectProgress(int refFishSpawnerId)
+    public float GetSubjectProgress(int refSpawnerId)
     {
-        T subject = GetSubject(refFishSpawnerId);
+        T subject = GetSubject(refSpawnerId);
         if (subject != null)
         {
             return subject.Progress;
@@ -105,9 +105,9 @@ public class Lab<T> where T : LabSubject, new()
         return 0.0f;
     }
 
-    public int GetSubjectMaxXP(int refFishSpawnerId)
+    public int GetSubjectMaxXP(int refSpawnerId)
     {
-        T subject = GetSubject(refFishSpawnerId);
+        T subject = GetSubject(refSpawnerId);
         if (subject != null)
         {
             return subject.GetMaxXP();

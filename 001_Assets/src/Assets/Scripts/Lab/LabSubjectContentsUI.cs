@@ -25,10 +25,10 @@ public class LabSubjectContentsUI<T> : MonoBehaviour where T : LabSubject
         m_button.GetComponentInChildren<Text>().text = GameMgr.Instance.MultiLang.GetString(113);
     }
 
-    public virtual void SetLabSubject(T fishLabSubject)
+    public virtual void SetLabSubject(T labSubject)
     {
-        m_labSubject = fishLabSubject;
-        m_guageBar.MaxValue = fishLabSubject.GetMaxXP();
+        m_labSubject = labSubject;
+        m_guageBar.MaxValue = labSubject.GetMaxXP();
         UpdateValue();
     }
 

@@ -82,9 +82,9 @@ public class LabUI : MonoBehaviour
         where S : LabSubjectContentsUI<T>
     {
         GameObject go = GameObject.Instantiate<GameObject>(prefab);
-        S fishSubjectContentsUI = go.GetComponent<S>();
+        S contentsUI = go.GetComponent<S>();
 
-        fishSubjectContentsUI.SetLabSubject(subject);
+        contentsUI.SetLabSubject(subject);
         scroll.Add(go);
     }
 

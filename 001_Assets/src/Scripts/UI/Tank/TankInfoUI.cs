@@ -45,7 +45,7 @@ public class TankInfoUI : MonoBehaviour
 
     private int m_tankIdx = 0;
 
-    private int m_backupTankIdx = 0;
+    private int m_backupTankId = 0;
     private int m_backupTankLevel = 0;
 
     void Awake()
@@ -68,7 +68,7 @@ public class TankInfoUI : MonoBehaviour
             }
         }
 
-        m_backupTankIdx = GameMgr.Instance.TankUI.Tank.Id;
+        m_backupTankId = GameMgr.Instance.TankUI.Tank.Id;
         m_backupTankLevel = GameMgr.Instance.TankUI.Tank.Level;
 
         ShowInfo( GameMgr.Instance.TankUI.Tank );
@@ -82,7 +82,7 @@ public class TankInfoUI : MonoBehaviour
         GameMgr.Instance.PauseAll = false;
         GameMgr.Instance.TankUI.Save( b => { } );
 
-        if( m_backupTankIdx == GameMgr.Instance.TankUI.Tank.Id && m_backupTankLevel < GameMgr.Instance.TankUI.Tank.Level )
+        if( m_backupTankId == GameMgr.Instance.TankUI.Tank.Id && m_backupTankLevel < GameMgr.Instance.TankUI.Tank.Level )
         {
             GameMgr.Instance.TankUI.EnableTankDecos( true );
         }

@@ -29,7 +29,7 @@ public class HowToUseFishBowlUI : MonoBehaviour
         if (m_step == 1)
         {
             m_speechBox.gameObject.SetActive(false);
-            StartCoroutine(CoCheckFishInfoUI());
+            StartCoroutine(CoCheckFishBowl());
         }
         else
         {
@@ -43,7 +43,7 @@ public class HowToUseFishBowlUI : MonoBehaviour
         m_speechBox.SpeechToTheEndOfPage();
     }
 
-    IEnumerator CoCheckFishInfoUI()
+    IEnumerator CoCheckFishBowl()
     {
         while (m_fishBowl.gameObject.activeSelf)
         {

@@ -222,13 +222,13 @@ public class GameMgr : Singleton<GameMgr>
         return null;
     }
 
-    public Sprite LoadSnailSprite(RefSnailSpawner refFishSpawner)
+    public Sprite LoadSnailSprite(RefSnailSpawner refSnailSpawner)
     {
-        var fishSpriteClip = LoadSnailSpriteClips(refFishSpawner.spritePath);
+        var snailSpriteClip = LoadSnailSpriteClips(refSnailSpawner.spritePath);
 
-        if (fishSpriteClip != null)
+        if (snailSpriteClip != null)
         {
-            return fishSpriteClip[0].CurSprite;
+            return snailSpriteClip[0].CurSprite;
         }
 
         return null;
@@ -258,13 +258,13 @@ public class GameMgr : Singleton<GameMgr>
     }
 
 
-    public Sprite LoadCrabSprite(RefCrabSpawner refFishSpawner)
+    public Sprite LoadCrabSprite(RefCrabSpawner refCrabSpawner)
     {
-        var fishSpriteClip = LoadCrabSpriteClips(refFishSpawner.spritePath);
+        var crabSpriteClip = LoadCrabSpriteClips(refCrabSpawner.spritePath);
 
-        if (fishSpriteClip != null)
+        if (crabSpriteClip != null)
         {
-            return fishSpriteClip[0].CurSprite;
+            return crabSpriteClip[0].CurSprite;
         }
 
         return null;

@@ -91,9 +91,9 @@ public class FactoryFoodTabContents : SYVIRIO.TabContents, UnityEngine.EventSyst
 		}
 
 		m_elapsed += Time.deltaTime;
-		float numberPerSec = 1.0f / ( m_autoSpeed + 1 ) ;
+		float interval = 1.0f / ( m_autoSpeed + 1 ) ;
 
-		if( m_elapsed >= numberPerSec ){
+		if( m_elapsed >= interval ){
 			int count = m_autoSpeed + 1 ;
 			for( int i = 0 ; i < count ; ++i )
 			{

@@ -39,9 +39,9 @@ public class GameTutorialUI : MonoBehaviour
         m_prologueUI.gameObject.SetActive(true);
     }
 
-    void OnFinishUI(PrologueUI a)
+    void OnFinishUI(PrologueUI ui)
     {
-        a.gameObject.SetActive(false);
+        ui.gameObject.SetActive(false);
         m_howToBuyFishUI.gameObject.SetActive(true);
 
         if (SYVIRIO.Singleton<ThirdParty.GoogleAPIMgr>.Instance.IsLogin)
@@ -52,32 +52,32 @@ public class GameTutorialUI : MonoBehaviour
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSelectContent, "GameTutorialUI", "PrologueUI");
     }
 
-    void OnFinishUI(HowToBuyFishUI a)
+    void OnFinishUI(HowToBuyFishUI ui)
     {
-        a.gameObject.SetActive(false);
+        ui.gameObject.SetActive(false);
         m_howToUseFishBowlUI.gameObject.SetActive(true);
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSelectContent, "GameTutorialUI", "HowToBuyFishUI");
     }
 
-    void OnFinishUI(HowToUseFishBowlUI a)
+    void OnFinishUI(HowToUseFishBowlUI ui)
     {
-        a.gameObject.SetActive(false);
+        ui.gameObject.SetActive(false);
         m_howToSeeFishInfoUI.gameObject.SetActive(true);
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSelectContent, "GameTutorialUI", "HowToUseFishBowlUI");
 
     }
 
-    void OnFinishUI(HowToSeeFishInfoUI a)
+    void OnFinishUI(HowToSeeFishInfoUI ui)
     {
-        a.gameObject.SetActive(false);
+        ui.gameObject.SetActive(false);
         m_howToFeedFishUI.gameObject.SetActive(true);
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSelectContent, "GameTutorialUI", "HowToSeeFishInfoUI");
 
     }
 
-    void OnFinishUI(HowToFeedFishUI a)
+    void OnFinishUI(HowToFeedFishUI ui)
     {
-        a.gameObject.SetActive(false);
+        ui.gameObject.SetActive(false);
         m_howToGrowthToAdultFishUI.gameObject.SetActive(true);
 
         SYVIRIO.Singleton<GameMgr>.Instance.TankUI.CanSpawnItemBox = true;
@@ -85,9 +85,9 @@ public class GameTutorialUI : MonoBehaviour
 
     }
 
-    void OnFinishUI(HowToGrowthToAdultFishUI a)
+    void OnFinishUI(HowToGrowthToAdultFishUI ui)
     {
-        a.gameObject.SetActive(false);
+        ui.gameObject.SetActive(false);
         m_howToSeeAdultFishInfoUI.gameObject.SetActive(true);
 
         if (SYVIRIO.Singleton<ThirdParty.GoogleAPIMgr>.Instance.IsLogin)
@@ -98,24 +98,24 @@ public class GameTutorialUI : MonoBehaviour
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSelectContent, "GameTutorialUI", "HowToGrowthToAdultFishUI");
     }
 
-    void OnFinishUI(HowToSeeAdultFishInfoUI a)
+    void OnFinishUI(HowToSeeAdultFishInfoUI ui)
     {
-        a.gameObject.SetActive(false);
+        ui.gameObject.SetActive(false);
         m_howToUseFishLabUI.gameObject.SetActive(true);
 
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSelectContent, "GameTutorialUI", "HowToSeeAdultFishInfoUI");
     }
 
-    void OnFinishUI(HowToUseFishLabUI a)
+    void OnFinishUI(HowToUseFishLabUI ui)
     {
-        a.gameObject.SetActive(false);
+        ui.gameObject.SetActive(false);
         m_howToReBuyFishUI.gameObject.SetActive(true);
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSelectContent, "GameTutorialUI", "HowToUseFishLabUI");
     }
 
-    void OnFinishUI(HowToReBuyFishUI a)
+    void OnFinishUI(HowToReBuyFishUI ui)
     {
-        a.gameObject.SetActive(false);
+        ui.gameObject.SetActive(false);
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSelectContent, "GameTutorialUI", "HowToReBuyFishUI");
 
         SYVIRIO.Singleton<GameMgr>.Instance.TankUI.CanSpawnItemBox = true;
