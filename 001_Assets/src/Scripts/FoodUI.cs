@@ -53,7 +53,7 @@ public class FoodUI : MonoBehaviour {
 
 		Force = Mathf.Lerp(Force, 0f, Time.deltaTime * 2f);
 		m_food.m_pos = (Vector3)m_food.m_pos + (m_goal * (m_speed + Force) * Time.deltaTime);
-		m_food.m_pos = new Vector3(m_food.m_pos.x, Mathf.Max(m_food.m_pos.y, 100 - GameMgr.Instance.TankUI.CanvasRectSize().y/2), 0);
+		m_food.m_pos = new Vector3(m_food.m_pos.x, Mathf.Max(m_food.m_pos.y, GameMgr.MAIN_BAR_SIZE - GameMgr.Instance.TankUI.CanvasRectSize().y/2), 0);
 		
 		transform.localPosition = GameMgr.Instance.ConvertGridPosition(m_food.m_pos);
 		transform.localEulerAngles = new Vector3( transform.localEulerAngles.x, transform.localEulerAngles.y, transform.localEulerAngles.z + m_rotationSpeed + Force * m_x);

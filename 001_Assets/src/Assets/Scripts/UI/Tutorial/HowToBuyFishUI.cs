@@ -68,7 +68,7 @@ public class HowToBuyFishUI : MonoBehaviour
         arrowObj.transform.localScale = Vector3.one;
 
         int fishCount = 0;
-        while (GameMgr.Instance.TankUI.Fishes.Count < 3)
+        while (GameMgr.Instance.TankUI.Fishes.Count < GameMgr.FISH_INITIAL_COUNT)
         {
             if (fishCount != GameMgr.Instance.TankUI.Fishes.Count)
             {
