@@ -22,7 +22,7 @@ namespace FenvoVo
 			public int ProductGenericValue;
 			public string PriceDesc;
 		};
-		private AndroidJavaObject myObj;
+		private AndroidJavaObject plugIn;
 
 		void Awake()
 		{
@@ -88,8 +88,6 @@ namespace FenvoVo
 			switch( (WebViewMessage)headProtocol.id)
 			{
 			case WebViewMessage.AuthSuccess:
-				AuthSuccessProtocol authSuccessProtocol = JsonUtility.FromJson<AuthSuccessProtocol>(message); 
-
 				if( callbackLogin != null)
 					callbackLogin( true, GetToken());
 
@@ -195,13 +193,13 @@ namespace FenvoVo
 
 		public void Init( int serviceCode, bool isSandBoxMode, bool autoCheckLatestAppVersion)
 		{
-			myObj = new AndroidJavaObject("com.fenvovo.unityplugin.FenvoVoUnityPlugIn");
-			myObj.Call("init", serviceCode, isSandBoxMode, autoCheckLatestAppVersion, this.gameObject.name);
+			plugIn = new AndroidJavaObject("com.fenvovo.unityplugin.FenvoVoUnityPlugIn");
+			plugIn.Call("init", serviceCode, isSandBoxMode, autoCheckLatestAppVersion, this.gameObject.name);
 		}
 
 		public void OpenLoginWebView( Action<bool, string> callback)  //in case of logining failure, it will be returned null
 		{
-			myObj.Call("openLoginWebView");
+			plugIn.Call("openLoginWebView");
 
 			callbackLogin = callback;
 		}
@@ -209,39 +207,39 @@ namespace FenvoVo
 		public void OpenIntroLogoWebView( Action callback)  
 		{
 			callbackIntroLogo = callback;
-			myObj.Call("openIntroLogo");
+			plugIn.Call("openIntroLogo");
 		}
 
 		public void OpenSupportWebView()
 		{
-			myObj.Call("openSupportWebView");
+			plugIn.Call("openSupportWebView");
 		}
 
 		public bool IsLogin()
 		{
-			return myObj.Call<bool>("isLogin");
+			return plugIn.Call<bool>("isLogin");
 		}
 
 		public void Logout()
 		{
-			myObj.Call("logout");
+			plugIn.Call("logout");
 		}
 
 		public string GetToken()
 		{
-			return myObj.Call<string>("getToken");
+			return plugIn.Call<string>("getToken");
 		}
 
 		public void GetProducts(Action<bool, Dictionary<string,ProductDetail>> callback)
 		{
 			callbackGetProducts = callback;
-			myObj.Call("getProducts");
+			plugIn.Call("getProducts");
 		}
 
 		public void OpenPurchaseProductBeginWebView( string productCode, Action<bool, string> callback)
 		{
 			callbackPurchase = callback;
-			myObj.Call("openPurchaseProductBeginWebView", productCode);
+			plugIn.Call("openPurchaseProductBeginWebView", productCode);
 		}
 		private static FenvoVoSDKMgr ins = null;
 		public static FenvoVoSDKMgr Instance
