@@ -96,6 +96,7 @@ public class FishLifeJobTests
 		Assert.True(WaitFor(() => tank.FishStateGenSystem.HaveSickFish, 900));
 		FishUI fish = OneFish;
 		Assert.Equal(GameMgr.FishState.Sick, fish.FishState);
+		Scenes.Set(tank.FishStateGenSystem, "m_ratio", 0f);	// it falls sick no more once healed
 		Program.Run("click FishUI.OnClickShowInfo");
 		// zigzag over the magnified fish (3x its 50-unit scratch area), following it
 		for (int row = 0; row < 8; row++)
@@ -232,7 +233,8 @@ public class FishLifeJobTests
 		var boxes = (Transform)Scenes.Get(tank.ItemBoxSpawner, "m_contents");
 		Assert.True(WaitFor(() => boxes.GetComponentsInChildren<ItemBox>().Length >= 5, 40));	// the crab's burst
 		Program.Find("SnailUI");
-		Assert.True(WaitFor(() => Int(tank.Gold) + Int(tank.HeartXP) + tank.BreederFame > 0, 60));	// no taps: the snail's
+		int food = tank.FoodRecharger.Food;	// a food box's 5 foods count too: more than grow back in a minute
+		Assert.True(WaitFor(() => Int(tank.Gold) + Int(tank.HeartXP) + tank.BreederFame > 0 || tank.FoodRecharger.Food >= food + 5, 60));	// no taps: the snail's
 	}
 
 	[Fact]
